@@ -1,0 +1,7 @@
+public enum Orientierung
+{
+	Nord,
+	Sued,
+	Ost,
+	West
+}

@@ -1,0 +1,9 @@
+public enum State
+{
+	noInit,
+	reseted,
+	running,
+	paused,
+	failed,
+	succeeded
+}

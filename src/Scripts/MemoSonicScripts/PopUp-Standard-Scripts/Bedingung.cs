@@ -1,0 +1,12 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Bedingung : PopUp {
+
+	public Text bedingungText;
+
+	public void SetBedingung(string bedingungText) {
+		this.bedingungText.text = bedingungText;
+	}
+
+}
