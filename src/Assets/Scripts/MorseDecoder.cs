@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public delegate void VoidDelegateVoid();
-
 public class MorseDecoder : MonoBehaviour
 {
     public Button morsetaste;
