@@ -113,6 +113,8 @@ public class GlobaleStates : SingletonSaver<GlobaleStates>
         GameManager.Instance.lastKnownPosition = GameManager.Instance.positionGoingTo;
 
         GlobaleStates.Instance.alleBuchstaben = statesData.alleBuchstaben;
+        this.hoerenBuchstabenSetzen(GlobaleEinstellungen.Instance.customLetters ? -1 : this.levelHoeren);
+        this.gebenBuchstabenSetzen(GlobaleEinstellungen.Instance.customLetters ? -1 : this.levelGeben);
 
         if (statesData.games != null && statesData.games.Length > 0)
         {

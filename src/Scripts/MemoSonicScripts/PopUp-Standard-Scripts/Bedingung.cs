@@ -6,7 +6,7 @@ public class Bedingung : PopUp {
 	public Text bedingungText;
 
 	public void SetBedingung(string bedingungText) {
-		this.bedingungText.text = bedingungText;
+		this.bedingungText.text = SingletonSaver<GlobaleEinstellungen>.Instance.lang.gs(bedingungText);
 	}
 
 }
