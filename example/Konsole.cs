@@ -217,25 +217,40 @@ public static class Konsole
         return true;
     }
 
+    // an active button by its GameObject name, else by its label
     private static void Klicken(string name)
     {
         foreach (Button knopf in UnityEngine.Object.FindObjectsOfType<Button>())
         {
             if (knopf.name == name && knopf.enabled && knopf.interactable)
             {
-                try
-                {
-                    knopf.onClick.Invoke();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-                Laufen(Laufzeit.schritt);
+                Druecken(knopf);
+                return;
+            }
+        }
+        foreach (Button knopf in UnityEngine.Object.FindObjectsOfType<Button>())
+        {
+            Text beschriftung = knopf.GetComponentInChildren<Text>();
+            if (beschriftung != null && beschriftung.text == name && knopf.enabled && knopf.interactable)
+            {
+                Druecken(knopf);
                 return;
             }
         }
         ausgabe.AppendLine("Kein sichtbarer Knopf: " + name);
+    }
+
+    private static void Druecken(Button knopf)
+    {
+        try
+        {
+            knopf.onClick.Invoke();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
+        Laufen(Laufzeit.schritt);
     }
 
     private static void Setzen(string name, string wert)
