@@ -77,8 +77,8 @@ public static partial class Szenen
         progress.markerGeben = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
-            progress.markerHoeren[i] = Bau.Bild("MarkerHoeren" + i, progress.transform).gameObject;
-            progress.markerGeben[i] = Bau.Bild("MarkerGeben" + i, progress.transform).gameObject;
+            progress.markerHoeren[i] = Kapitelmarker("MarkerHoeren" + i, progress.hoeren.transform, i);
+            progress.markerGeben[i] = Kapitelmarker("MarkerGeben" + i, progress.geben.transform, i);
         }
         Bau.Knopf("FortschrittZurueck", fortschritt, () => screenManager.SwitchScreen("MainScreen"), "Zurück");
 
@@ -114,9 +114,7 @@ public static partial class Szenen
     // the ScreenManager with its screens (MainScreen shown), background music and sound effects
     private static ScreenManager MenuGrundgeruest(Transform leinwand)
     {
-        ScreenManager screenManager = Bau.Neu<ScreenManager>("ScreenManager", null);
-        screenManager.backgroundMusic = Bau.Neu<AudioSource>("Hintergrundmusik", screenManager.transform);
-        screenManager.audioEffectsSource = Bau.Neu<AudioSource>("Soundeffekte", screenManager.transform);
+        ScreenManager screenManager = Bildschirmverwalter();
         screenManager.screens = new GameObject[4];
         string[] namen = { "MainScreen", "EinstellungenScreen", "StatistikScreen", "FortschrittScreen" };
         for (int i = 0; i < namen.Length; i++)
@@ -124,6 +122,15 @@ public static partial class Szenen
             screenManager.screens[i] = Bau.Objekt(namen[i], leinwand);
             screenManager.screens[i].SetActive(i == 0);
         }
+        return screenManager;
+    }
+
+    // the ScreenManager (scene loading) with its background music, which fades out before a scene switch, and sound effects
+    private static ScreenManager Bildschirmverwalter()
+    {
+        ScreenManager screenManager = Bau.Neu<ScreenManager>("ScreenManager", null);
+        screenManager.backgroundMusic = Bau.Neu<AudioSource>("Hintergrundmusik", screenManager.transform);
+        screenManager.audioEffectsSource = Bau.Neu<AudioSource>("Soundeffekte", screenManager.transform);
         return screenManager;
     }
 
@@ -159,6 +166,14 @@ public static partial class Szenen
         Slider regler = Bau.Neu<Slider>(name, eltern);
         regler.maxValue = SingletonSaver<GlobaleEinstellungen>.Instance.reihenfolge.Length;
         return regler;
+    }
+
+    // a chapter's marker on a progress slider, labelled with the chapter as its picture here
+    private static GameObject Kapitelmarker(string name, Transform regler, int kapitel)
+    {
+        Image marker = Bau.Bild(name, regler);
+        Bau.Text(name + "Text", marker.transform, SingletonSaver<GlobaleEinstellungen>.Instance.lang.gs("chapter." + (kapitel + 1)));
+        return marker.gameObject;
     }
 
     // the PopUpManager with its four popup prefabs (hidden until shown) and its sound
