@@ -42,8 +42,8 @@ public class ActionItemController : MonoBehaviour {
 	}
 
 	public void updateDescription(){
-        TextMesh text = description.transform.GetComponentInChildren<TextMesh>(true);
-        SpriteRenderer sr = description.transform.GetComponentInChildren<SpriteRenderer>(true);
+        TextMesh text = description.transform.GetComponentInChildren<TextMesh>();
+        SpriteRenderer sr = description.transform.GetComponentInChildren<SpriteRenderer>();
 
         int height = 1;
         int width = 0;
