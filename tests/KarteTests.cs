@@ -20,12 +20,14 @@ public class KarteTests
         Umgebung.Befehl("click Karte");
         Umgebung.Befehl("wait 1.1");
         Assert.Equal("Map", MenuTests.Szene);
-        Assert.False(Aktiv("RaumschiffBeschreibung"));
 
         Umgebung.Befehl("hold LeftArrow 1.5");
-        Assert.Equal("Raumschiff", GameObject.Find("RaumschiffBeschreibung").GetComponent<TextMesh>().text);
         Assert.InRange(Umgebung.Finde<PlayerController>().transform.position.x, -7, -5);
         Assert.True(Umgebung.Finde<CameraController>().transform.position.x < -2);
+        Umgebung.Befehl("hold RightArrow 0.6");
+        Assert.False(Aktiv("RaumschiffBeschreibung"));
+        Umgebung.Befehl("hold LeftArrow 0.6");
+        Assert.Equal("Raumschiff", GameObject.Find("RaumschiffBeschreibung").GetComponent<TextMesh>().text);
 
         Umgebung.Befehl("key Space");
         Umgebung.Befehl("wait 1.1");

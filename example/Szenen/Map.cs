@@ -66,8 +66,9 @@ public static partial class Szenen
         return Bau.Knopf(name, eltern, null, beschriftung).gameObject.AddComponent<ButtonHoldable>();
     }
 
-    // a place on the map: its trigger, its description as first child (hidden until the player walks onto the place),
-    // the fuel and spaceship part markers (shown while a win there still earns them), Space loads its scene
+    // a place on the map: its trigger, its description as first child (shown as the scene starts, as updateDescription
+    // reads it then; hidden when the player walks off the place, shown again on it), the fuel and spaceship part markers
+    // (shown while a win there still earns them), Space loads its scene
     private static ActionItemController Ort(Transform eltern, string name, string szene, float x, float y, ScreenManager screenManager, Font schrift)
     {
         GameObject ort = Bau.Objekt(name, eltern);
@@ -80,7 +81,6 @@ public static partial class Szenen
         GameObject beschreibung = Bau.Objekt("Beschreibung", ort.transform);
         beschreibung.AddComponent<SpriteRenderer>().sprite = Bau.Sprite("Sprechblase");
         Bau.Objekt(name + "Beschreibung", beschreibung.transform).AddComponent<TextMesh>();
-        beschreibung.SetActive(false);
         Markierung("Treibstoff", ort.transform);
         Markierung("Raumschiffteile", ort.transform);
 
