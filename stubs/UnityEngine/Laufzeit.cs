@@ -72,6 +72,13 @@ namespace UnityEngine
                     Senden(mb, "Update");
                 }
             }
+            foreach (Component c in komponenten.ToArray())
+            {
+                if (c is Animator a && !a.zerstoert && a.gameObject.inSzene)
+                {
+                    a.Schritt(schritt);
+                }
+            }
             foreach (Coroutine c in coroutinen.ToArray())
             {
                 c.Frame();

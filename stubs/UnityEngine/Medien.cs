@@ -84,6 +84,27 @@ namespace UnityEngine
         public string letzterTrigger;
         public string letzterZustand;
 
+        // stand-in only: animation events as the clips hold them: a trigger's clip calls a method (as SendMessage)
+        // that many seconds in, while the animator is enabled; playing a state leaves the clip
+        private System.Collections.Generic.Dictionary<int, (float, string)> ereignisse = new System.Collections.Generic.Dictionary<int, (float, string)>();
+        private string ereignis;
+        private float ereignisIn;
+
+        public void Ereignis(string trigger, float sekunden, string methode)
+        {
+            ereignisse[StringToHash(trigger)] = (sekunden, methode);
+        }
+
+        internal void Schritt(float dt)
+        {
+            if (ereignis != null && enabled && gameObject.activeInHierarchy && (ereignisIn -= dt) <= 0)
+            {
+                string methode = ereignis;
+                ereignis = null;
+                gameObject.SendMessage(methode);
+            }
+        }
+
         public static int StringToHash(string name)
         {
             int hash = 0;
@@ -96,17 +117,23 @@ namespace UnityEngine
 
         public void SetTrigger(string name)
         {
+            SetTrigger(StringToHash(name));
             letzterTrigger = name;
         }
 
         public void SetTrigger(int id)
         {
             letzterTrigger = id.ToString();
+            if (ereignisse.TryGetValue(id, out (float, string) e))
+            {
+                (ereignisIn, ereignis) = e;
+            }
         }
 
         public void Play(string stateName)
         {
             letzterZustand = stateName;
+            ereignis = null;
         }
     }
 
