@@ -22,6 +22,7 @@ public static class Konsole
     private static string szene = string.Empty;
     private static float stilleSeit;
     private static float kurz = 0.08f;
+    private static float wortpause = 0.4f;
 
     // options: --demo, --platform NAME, --data DIR, a first scene name
     public static bool Starten(string[] args)
@@ -306,8 +307,9 @@ public static class Konsole
             if (generator.gibtTonVonSich && !an)
             {
                 kurz = Punktlaenge(generator);
+                wortpause = 5 * kurz + 4 * Pausenzuschlag(generator);
                 float pause = jetzt - stilleSeit;
-                if (morse.Length > 0 && pause >= 5 * kurz)
+                if (morse.Length > 0 && pause >= wortpause)
                 {
                     morse.Append(" / ");
                 }
@@ -353,6 +355,17 @@ public static class Konsole
             wpm = generator.globaleEinstellungen ? einstellungen.zeichengeschwindigkeit : generator.zeichengeschwindigkeit;
         }
         return 1.2f / Math.Max(1, wpm);
+    }
+
+    // a sender's extra pause per gap unit at its effective speed, as MorseGenerator spaces letters (3 dots + 2 of them)
+    // and words (7 dots + 6 of them); none for a Morse key's generator, whose pauses are the player's
+    private static float Pausenzuschlag(MorseGenerator generator)
+    {
+        if (generator.GetComponent<MorseDecoder>() != null || generator.gibWpmMitPause() <= 0)
+        {
+            return 0;
+        }
+        return Math.Max(0, (60f / generator.gibWpmMitPause() - 50 * kurz) / 14);
     }
 
     // what changed since the last call: the scene, texts, log lines, Morse
