@@ -134,6 +134,7 @@ public class MorseDecoder : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.Space) || morseButtonDown)
             {
                 zeitstempelTaste = Time.time;
+                spielerMorsend = true;
                 if (Input.GetKeyDown(KeyCode.Space))
                 {
                     if (SingletonSaver<GlobaleEinstellungen>.Instance.morseMithoeren)
