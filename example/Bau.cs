@@ -191,4 +191,54 @@ public static class Bau
         Schalter("DebugSichtbar", go.transform, true, debug.toggleDebugger);
         return debug;
     }
+
+    // a game scene's frame: camera, canvas and the back button (to the menu or the map, as the game's own Escape)
+    public static Transform Spielszene()
+    {
+        Kamera();
+        Transform leinwand = Leinwand().transform;
+        Knopf("Zurueck", leinwand, () => GameManager.Instance.LoadMenuOrMap(), "Zurück");
+        return leinwand;
+    }
+
+    // the level controller with its AudioSource and its debug screen
+    public static T Steuerung<T>(Transform leinwand) where T : LevelController
+    {
+        T steuerung = Neu<T>("LevelController", leinwand);
+        steuerung.gameObject.AddComponent<AudioSource>();
+        steuerung.debugScreen = DebugBildschirm(leinwand).gameObject;
+        return steuerung;
+    }
+
+    // the TutorialManager: a step per hint, shown in turn for sekunden each, blinking its target's image
+    public static TutorialManager Tutorial(Transform eltern, Button knopf, int sekunden, params (string hinweis, GameObject ziel)[] schritte)
+    {
+        TutorialManager tutorial = Neu<TutorialManager>("TutorialManager", eltern);
+        tutorial.tutorialButton = knopf.gameObject;
+        tutorial.steps = new TutorialManager.TutorialStep[schritte.Length];
+        for (int i = 0; i < schritte.Length; i++)
+        {
+            Blinker blinker = schritte[i].ziel.GetComponent<Blinker>();
+            if (blinker == null)
+            {
+                blinker = schritte[i].ziel.AddComponent<Blinker>();
+            }
+            tutorial.steps[i] = new TutorialManager.TutorialStep();
+            tutorial.steps[i].gameObjects = new[] { Text("Tutorial" + i, tutorial.transform, schritte[i].hinweis).gameObject };
+            tutorial.steps[i].blinkers = new[] { blinker };
+            tutorial.steps[i].sekundenZumNaechsten = sekunden;
+        }
+        return tutorial;
+    }
+
+    // the on-screen keyboard for typing letters: its arrows hidden, as they would be typed as characters
+    public static Keyboard Schreibtastatur(Transform eltern)
+    {
+        Keyboard tastatur = Tastatur(eltern);
+        foreach (string pfeil in new[] { "↑", "↓", "←", "→" })
+        {
+            tastatur.transform.Find(pfeil).gameObject.SetActive(false);
+        }
+        return tastatur;
+    }
 }
