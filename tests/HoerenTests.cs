@@ -69,7 +69,7 @@ public class HoerenTests
         GlobaleEinstellungen.Instance.usingMap = true;
         Umgebung.Laden("Buchstabenraten");
         Befehl("click Start");
-        Assert.Matches("Szene: Map|'Map'", Befehl("key Escape"));
+        Assert.Contains("Szene: Map", Befehl("key Escape"));
     }
 
     [Fact]
@@ -166,8 +166,8 @@ public class HoerenTests
         Assert.Equal(State.succeeded, spiel.state);
         Assert.Equal(9, Umgebung.Finde<Spieler_Moorsumpf>().getPosX());
         Assert.Contains("Textanzeige = \"Gewonnen!\"", ausgabe);
-        Assert.Matches("Szene: Map|'Map'", Befehl("wait 2"));
-        Assert.Equal("MoorsumpfB", GameManager.Instance.actionItemGoingTo);
+        Assert.Contains("Szene: Map", Befehl("wait 2"));
+        Assert.Equal((Vector2)GameObject.Find("MoorsumpfB").transform.position, (Vector2)Umgebung.Finde<PlayerController>().transform.position);
     }
 
     [Fact]
@@ -224,8 +224,8 @@ public class HoerenTests
         }
         Assert.Equal(State.succeeded, spiel.state);
         Assert.Contains("AnzeigeBuchstabe = \"Gewonnen!\"", ausgabe);
-        Assert.Matches("Szene: Map|'Map'", Befehl("wait 2"));
-        Assert.Equal("BojenA", GameManager.Instance.actionItemGoingTo);
+        Assert.Contains("Szene: Map", Befehl("wait 2"));
+        Assert.Equal((Vector2)GameObject.Find("BojenA").transform.position, (Vector2)Umgebung.Finde<PlayerController>().transform.position);
     }
 
     [Fact]
