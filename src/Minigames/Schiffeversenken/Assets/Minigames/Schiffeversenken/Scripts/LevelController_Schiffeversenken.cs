@@ -72,7 +72,7 @@ public class LevelController_Schiffeversenken : LevelController {
 						gemorsterBuchstabe = Input.inputString[0];
 					}
 				}
-				if(morse.getLetzterBuchstabe() != string.Empty) {
+				if(!string.IsNullOrEmpty(morse.getLetzterBuchstabe())) {
 					gemorsterBuchstabe = morse.getLetzterBuchstabe()[0];
 				}
 				
@@ -367,6 +367,7 @@ public class LevelController_Schiffeversenken : LevelController {
 					for(int l = 0; l<schiffe[spieler][j].laenge; l++) {
 						x = (int)(schiffe[spieler][j].getPosition()+l*schiffe[spieler][j].directions()).x;
 						y = (int)(schiffe[spieler][j].getPosition()+l*schiffe[spieler][j].directions()).y;
+						posFrei[x,y] = false;
 						if(x-1>= 0 && y-1 >= 0) posFrei[x-1,y-1] = false;
 						if(x-1>= 0) posFrei[x-1,y] = false;
 						if(x-1>= 0 && y+1 < GROESSE) posFrei[x-1,y+1] = false;
