@@ -168,17 +168,10 @@ public class GebenTests
         }
         Assert.Equal((9, 3), (spieler.getPosX(), spieler.getPosY()));
         Assert.Equal("Gewonnen!", Text("Textanzeige").text);
-        // back to the map at TunnelB (without the Map scene the request stays; with it the player is put there)
-        Umgebung.Befehl("wait 1.6");
+        // back to the map at TunnelB
+        Assert.Contains("Szene: Map", Umgebung.Befehl("wait 2.6"));
         GameManager.Instance.actionItemComingFrom = string.Empty;
-        if (SceneManager.GetActiveScene().name == "Map")
-        {
-            Assert.Equal((Vector2)Umgebung.Finde<ActionItemManager>().getActionItemByName("TunnelB").transform.localPosition, GameManager.Instance.positionGoingTo);
-        }
-        else
-        {
-            Assert.Equal("TunnelB", GameManager.Instance.actionItemGoingTo);
-        }
+        Assert.Equal((Vector2)GameObject.Find("TunnelB").transform.position, (Vector2)Umgebung.Finde<PlayerController>().transform.position);
     }
 
     [Fact]
