@@ -127,12 +127,12 @@ public class SpaceInvadersTests
     {
         Umgebung.Zuruecksetzen();
         Umgebung.Laden("SpaceInvaders");
-        Assert.Contains("TutorialSteuern", Umgebung.Befehl("click Tutorial"));
+        Assert.Contains("Tutorial0", Umgebung.Befehl("click Tutorial"));
         Assert.Equal(State.running, Umgebung.Finde<LevelController_SpaceInvaders>().state);
         Assert.Null(GameObject.Find("Tutorial"));
-        Assert.Contains("TutorialSchiessen", Umgebung.Befehl("wait 3.1"));
-        Assert.Contains("TutorialHindernisse", Umgebung.Befehl("wait 3.1"));
+        Assert.Contains("Tutorial1", Umgebung.Befehl("wait 3.1"));
+        Assert.Contains("Tutorial2", Umgebung.Befehl("wait 3.1"));
         Umgebung.Befehl("wait 3");
-        Assert.Null(GameObject.Find("TutorialHindernisse"));
+        Assert.Null(GameObject.Find("Tutorial2"));
     }
 }

@@ -6,11 +6,8 @@ public static partial class Szenen
 {
     public static void EmptyGame()
     {
-        Bau.Kamera();
-        Transform leinwand = Bau.Leinwand().transform;
-        LevelController_EmptyGame controller = Bau.Neu<LevelController_EmptyGame>("LevelController", null);
-        controller.gameObject.AddComponent<AudioSource>();
+        Transform leinwand = Bau.Spielszene();
+        LevelController_EmptyGame controller = Bau.Steuerung<LevelController_EmptyGame>(leinwand);
         Bau.Knopf("Start", leinwand, controller.start, "Start");
-        controller.debugScreen = Bau.DebugBildschirm(leinwand).gameObject;
     }
 }

@@ -6,8 +6,7 @@ public static partial class Szenen
 {
     public static void Fallschirme()
     {
-        Bau.Kamera();
-        Transform leinwand = Bau.Leinwand().transform;
+        Transform leinwand = Bau.Spielszene();
         MorseDecoder decoder = Bau.Decoder("MorseDecoder", leinwand);
         GebenTaste(leinwand, decoder);
 

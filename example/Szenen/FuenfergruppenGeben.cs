@@ -5,8 +5,7 @@ public static partial class Szenen
 {
     public static void FuenfergruppenGeben()
     {
-        Bau.Kamera();
-        Transform leinwand = Bau.Leinwand().transform;
+        Transform leinwand = Bau.Spielszene();
         MorseDecoder decoder = Bau.Decoder("MorseDecoder", leinwand);
         LevelController_FuenfergruppenGeben controller = GebenSteuerung<LevelController_FuenfergruppenGeben>(leinwand);
         controller.morse = decoder;

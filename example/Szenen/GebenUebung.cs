@@ -5,8 +5,7 @@ public static partial class Szenen
 {
     public static void GebenUebung()
     {
-        Bau.Kamera();
-        Transform leinwand = Bau.Leinwand().transform;
+        Transform leinwand = Bau.Spielszene();
         MorseDecoder decoder = Bau.Decoder("MorseDecoder", leinwand);
         LevelController_GebenUebung controller = GebenSteuerung<LevelController_GebenUebung>(leinwand);
         controller.morse = decoder;
@@ -19,14 +18,10 @@ public static partial class Szenen
         controller.soundEhEh = Bau.Klang("EhEh", 0.5f);
     }
 
-    // the level controller with its AudioSource (made after the decoder, whose Start it may need first), the
-    // DebugScreen, the back button and the popups of a new letter or game
+    // the level controller (made after the decoder, whose Start it may need first) and the popups of a new letter or game
     private static T GebenSteuerung<T>(Transform leinwand) where T : LevelController
     {
-        T controller = Bau.Neu<T>("LevelController", null);
-        controller.gameObject.AddComponent<AudioSource>();
-        controller.debugScreen = Bau.DebugBildschirm(leinwand).gameObject;
-        Bau.Knopf("Zurueck", leinwand, () => GameManager.Instance.LoadMenuOrMap(), "Zurück");
+        T controller = Bau.Steuerung<T>(leinwand);
         PopUps(leinwand);
         return controller;
     }

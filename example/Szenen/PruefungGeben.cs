@@ -5,8 +5,7 @@ public static partial class Szenen
 {
     public static void PruefungGeben()
     {
-        Bau.Kamera();
-        Transform leinwand = Bau.Leinwand().transform;
+        Transform leinwand = Bau.Spielszene();
         MorseDecoder decoder = Bau.Decoder("MorseDecoder", leinwand);
         // the decoder's own speed gives the exam's time to begin a letter (warten)
         decoder.gebenGeschwindigkeit = 5;

@@ -6,8 +6,7 @@ public static partial class Szenen
 {
     public static void Schiffeversenken()
     {
-        Bau.Kamera();
-        Transform leinwand = Bau.Leinwand().transform;
+        Transform leinwand = Bau.Spielszene();
         ScreenManager screenManager = Bau.Neu<ScreenManager>("ScreenManager", null);
         GameObject main = Bau.Objekt("MainScreen", leinwand);
         GameObject einstellungen = Bau.Objekt("EinstellungenScreen", leinwand);

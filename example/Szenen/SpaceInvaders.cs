@@ -7,17 +7,15 @@ public static partial class Szenen
 {
     public static void SpaceInvaders()
     {
-        Bau.Kamera().orthographicSize = Screen.height / 2f;
-        Transform leinwand = Bau.Leinwand().transform;
-        LevelController_SpaceInvaders lvl = Bau.Neu<LevelController_SpaceInvaders>("LevelController_SpaceInvaders", null);
-        lvl.gameObject.AddComponent<AudioSource>();
+        Transform leinwand = Bau.Spielszene();
+        Object.FindObjectOfType<Camera>().orthographicSize = Screen.height / 2f;
+        LevelController_SpaceInvaders lvl = Bau.Steuerung<LevelController_SpaceInvaders>(leinwand);
         lvl.soundMonster = Bau.Klang("Monster", 1);
         lvl.soundYay = Bau.Klang("Yay", 1);
         lvl.morse = Bau.Morse("Morse", lvl.transform);
         lvl.anzeigeBuchstabe = Bau.Text("AnzeigeBuchstabe", leinwand, string.Empty);
         lvl.keyboard = Bau.Objekt("Keyboard", leinwand);
         lvl.prefabs = Bau.Objekt("Prefabs", null);
-        lvl.debugScreen = Bau.DebugBildschirm(leinwand).gameObject;
 
         Transform feld = Bau.Objekt("Spielfeld", null).transform;
         SpaceshipController schiff = Bau.Neu<SpaceshipController>("Raumschiff", feld);
@@ -61,15 +59,10 @@ public static partial class Szenen
         lvl.startButton = Bau.Knopf("Start", leinwand, lvl.start, "Start").gameObject;
         Button tutorial = Bau.Knopf("Tutorial", leinwand, lvl.startTutorial, "Tutorial");
         Button feuer = Bau.Knopf("Feuer", leinwand, schiff.shoot, "Feuer");
-        Bau.Knopf("Zurueck", leinwand, () => GameManager.Instance.LoadMenuOrMap(), "Zurück");
-        TutorialManager tut = Bau.Neu<TutorialManager>("TutorialManager", leinwand);
-        tut.tutorialButton = tutorial.gameObject;
-        tut.steps = new[]
-        {
-            InvadersTutorial(leinwand, "TutorialSteuern", "Steuere das Raumschiff mit den Pfeiltasten oder durch Kippen.", schiffBild),
-            InvadersTutorial(leinwand, "TutorialSchiessen", "Schieße mit der Leertaste oder \"Feuer\" auf die Monster.", feuer.gameObject),
-            InvadersTutorial(leinwand, "TutorialHindernisse", "Hinter den Hindernissen bist du vor den Schüssen der Monster sicher.", null),
-        };
+        Bau.Tutorial(leinwand, tutorial, 3,
+            ("Steuere das Raumschiff mit den Pfeiltasten oder durch Kippen.", schiffBild),
+            ("Schieße mit der Leertaste oder \"Feuer\" auf die Monster.", feuer.gameObject),
+            ("Hinter den Hindernissen bist du vor den Schüssen der Monster sicher.", feld.Find("Hindernis0").gameObject));
     }
 
     // a shot prefab, hidden until fired; the shots carry the Rigidbody2D, so only they set off triggers
@@ -84,17 +77,5 @@ public static partial class Szenen
         waffe.shootSpeed = tempo;
         waffe.shootDuration = dauer;
         return waffe;
-    }
-
-    // a tutorial step: its hint shown for three seconds, the thing it points at blinking
-    private static TutorialManager.TutorialStep InvadersTutorial(Transform leinwand, string name, string hinweis, GameObject blinkt)
-    {
-        TutorialManager.TutorialStep schritt = new TutorialManager.TutorialStep();
-        GameObject text = Bau.Text(name, leinwand, hinweis).gameObject;
-        text.SetActive(false);
-        schritt.gameObjects = new[] { text };
-        schritt.blinkers = blinkt == null ? new Blinker[0] : new[] { blinkt.AddComponent<Blinker>() };
-        schritt.sekundenZumNaechsten = 3;
-        return schritt;
     }
 }

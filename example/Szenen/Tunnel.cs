@@ -6,8 +6,7 @@ public static partial class Szenen
 {
     public static void Tunnel()
     {
-        Bau.Kamera();
-        Transform leinwand = Bau.Leinwand().transform;
+        Transform leinwand = Bau.Spielszene();
         MorseDecoder decoder = Bau.Decoder("MorseDecoder", leinwand);
         GebenTaste(leinwand, decoder);
 
@@ -34,23 +33,12 @@ public static partial class Szenen
         controller.textanzeige = Bau.Text("Textanzeige", leinwand, string.Empty);
         controller.startButton = Bau.Knopf("Start", leinwand, controller.start, "Start").gameObject;
 
-        // the tutorial: where the player starts and how he walks, then the goal
-        TutorialManager tutorial = Bau.Neu<TutorialManager>("TutorialManager", leinwand);
-        controller.turorialButton = Bau.Knopf("Tutorial", leinwand, () => tutorial.startTutorial(true), "Tutorial").gameObject;
-        tutorial.tutorialButton = controller.turorialButton;
-        tutorial.steps = new[]
-        {
-            TunnelSchritt("TutorialLaufen", "Morse den Buchstaben eines Nachbarfelds: ist der Weg offen, gehst du dorthin.", spieler.gameObject),
-            TunnelSchritt("TutorialZiel", "Finde den Weg durch den Tunnel bis zum Ziel.", ziel.gameObject)
-        };
-    }
-
-    private static TutorialManager.TutorialStep TunnelSchritt(string name, string hinweis, GameObject blinkt)
-    {
-        TutorialManager.TutorialStep schritt = new TutorialManager.TutorialStep();
-        schritt.gameObjects = new[] { Bau.Text(name, blinkt.transform.parent, hinweis).gameObject };
-        schritt.blinkers = new[] { blinkt.AddComponent<Blinker>() };
-        schritt.sekundenZumNaechsten = 4;
-        return schritt;
+        // the tutorial button starts the game with the tutorial: how the player walks, then the goal
+        Button tutorialKnopf = Bau.Knopf("Tutorial", leinwand, controller.start, "Tutorial");
+        controller.turorialButton = tutorialKnopf.gameObject;
+        TutorialManager tutorial = Bau.Tutorial(leinwand, tutorialKnopf, 4,
+            ("Morse den Buchstaben eines Nachbarfelds: ist der Weg offen, gehst du dorthin.", spieler.gameObject),
+            ("Finde den Weg durch den Tunnel bis zum Ziel.", ziel.gameObject));
+        tutorialKnopf.onClick.AddListener(() => tutorial.startTutorial(true));
     }
 }
