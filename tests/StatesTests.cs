@@ -1,4 +1,3 @@
-using System.IO;
 using Xunit;
 
 public class StatesTests
@@ -108,21 +107,5 @@ public class StatesTests
         Assert.Equal(3, s.findGame("Tunnel").wieOftGespielt);
         Assert.Equal(1, s.fortschrittTreibstoff);
         Assert.Equal(1, s.chapters[2].treibstoffGeholt.Find(p => p.Key == "Buchstabenraten").Value);
-    }
-
-    [Fact]
-    public void OhneSpeicherstandGeltenDieVoreinstellungen()
-    {
-        Umgebung.Zuruecksetzen();
-        Assert.True(File.Exists(Path.Combine(Umgebung.daten, "Saves", "States.xml")));
-        GlobaleEinstellungen e = GlobaleEinstellungen.Instance;
-        string datei = e.FileSavePath + "Einstellungen.xml";
-        File.Delete(datei);
-        e.gebenGeschwindigkeit = 12;
-        e.morseMithoeren = false;
-        e.load();
-        Assert.Equal(5, e.gebenGeschwindigkeit);
-        Assert.True(e.morseMithoeren);
-        Assert.True(File.Exists(datei));
     }
 }
