@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public int samples { get; private set; }
         public int frequency { get; private set; }
-        public int channels { get; private set; }
 
         public float length
         {
@@ -18,7 +17,7 @@ namespace UnityEngine
 
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
-            return new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
+            return new AudioClip { name = name, samples = lengthSamples, frequency = frequency };
         }
 
         // a silent clip: every sample is 0
@@ -34,7 +33,6 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1;
         public bool loop;
-        public bool mute;
 
         private bool spielt;
         private double startZeit;
@@ -80,9 +78,8 @@ namespace UnityEngine
 
     public sealed class Animator : Behaviour
     {
-        // stand-in only: the last trigger set and the last state played
+        // stand-in only: the last trigger set
         public string letzterTrigger;
-        public string letzterZustand;
 
         // stand-in only: animation events as the clips hold them: a trigger's clip calls a method (as SendMessage)
         // that many seconds in, while the animator is enabled; playing a state leaves the clip
@@ -132,7 +129,6 @@ namespace UnityEngine
 
         public void Play(string stateName)
         {
-            letzterZustand = stateName;
             ereignis = null;
         }
     }

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity;
-        public float mass = 1;
         public float drag;
         public float angularDrag = 0.05f;
 
@@ -33,9 +32,9 @@ namespace UnityEngine
 
         internal void Schritt(float dt)
         {
-            velocity += kraft / mass * dt;
+            velocity += kraft * dt;
             velocity *= 1 / (1 + dt * drag);
-            angularVelocity += drehmoment / mass * dt * 180 / Mathf.PI;
+            angularVelocity += drehmoment * dt * 180 / Mathf.PI;
             angularVelocity *= 1 / (1 + dt * angularDrag);
             kraft = Vector2.zero;
             drehmoment = 0;

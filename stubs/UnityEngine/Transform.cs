@@ -26,11 +26,6 @@ namespace UnityEngine
             get { return parentFeld == null ? this : parentFeld.root; }
         }
 
-        public int childCount
-        {
-            get { return kinder.Count; }
-        }
-
         public Vector3 position
         {
             get { return parentFeld == null ? localPosition : parentFeld.TransformPoint(localPosition); }
@@ -168,11 +163,6 @@ namespace UnityEngine
                 parentFeld.kinder.Remove(this);
                 parentFeld.kinder.Add(this);
             }
-        }
-
-        public int GetSiblingIndex()
-        {
-            return parentFeld == null ? 0 : parentFeld.kinder.IndexOf(this);
         }
 
         public IEnumerator GetEnumerator()

@@ -19,11 +19,6 @@ namespace UnityEngine.Events
             aufrufe.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            aufrufe.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (UnityAction aufruf in aufrufe.ToArray())
@@ -41,11 +36,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             aufrufe.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            aufrufe.Remove(call);
         }
 
         public void Invoke(T0 arg0)
