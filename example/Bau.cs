@@ -147,7 +147,7 @@ public static class Bau
         return knopf.gameObject;
     }
 
-    // the on-screen keyboard: a key per character of the letter order, space, backspace and the arrows
+    // the on-screen keyboard for typing: a key per character of the letter order, space and backspace
     public static Keyboard Tastatur(Transform eltern)
     {
         GameObject tastatur = Objekt("Keyboard", eltern);
@@ -155,10 +155,8 @@ public static class Bau
         {
             Knopf(zeichen, tastatur.transform, null, zeichen.ToUpper());
         }
-        foreach (string zeichen in new[] { "space", "backspace", "↑", "↓", "←", "→" })
-        {
-            Knopf(zeichen, tastatur.transform, null, zeichen);
-        }
+        Knopf("space", tastatur.transform, null, "space");
+        Knopf("backspace", tastatur.transform, null, "backspace");
         return tastatur.AddComponent<Keyboard>();
     }
 
@@ -229,16 +227,5 @@ public static class Bau
             tutorial.steps[i].sekundenZumNaechsten = sekunden;
         }
         return tutorial;
-    }
-
-    // the on-screen keyboard for typing letters: its arrows hidden, as they would be typed as characters
-    public static Keyboard Schreibtastatur(Transform eltern)
-    {
-        Keyboard tastatur = Tastatur(eltern);
-        foreach (string pfeil in new[] { "↑", "↓", "←", "→" })
-        {
-            tastatur.transform.Find(pfeil).gameObject.SetActive(false);
-        }
-        return tastatur;
     }
 }

@@ -9,7 +9,7 @@ public static partial class Szenen
         LevelController_Buchstabenraten steuerung = Bau.Steuerung<LevelController_Buchstabenraten>(leinwand);
         steuerung.morse = Bau.Morse("Morse", leinwand);
         steuerung.anzeigeBuchstabe = Bau.Text("AnzeigeBuchstabe", leinwand, string.Empty);
-        steuerung.keyboard = Bau.Schreibtastatur(leinwand).gameObject;
+        steuerung.keyboard = Bau.Tastatur(leinwand).gameObject;
         steuerung.keyboardOnOffButton = Bau.Knopf("TastaturAnAus", leinwand, steuerung.toggleKeyboardVisible, "Tastatur").gameObject;
         steuerung.keyboardOnOffButton.SetActive(false);
         steuerung.progressBar = Bau.Bild("Fortschritt", leinwand).gameObject;

@@ -10,7 +10,7 @@ public static partial class Szenen
         steuerung.debugText = Bau.Text("DebugText", leinwand, string.Empty);
         steuerung.morse = Bau.Morse("Morse", leinwand);
         steuerung.anzeigeErgebnis = Bau.Text("Ergebnis", leinwand, string.Empty);
-        steuerung.keyboard = Bau.Schreibtastatur(leinwand).gameObject;
+        steuerung.keyboard = Bau.Tastatur(leinwand).gameObject;
         steuerung.startButton = Bau.Knopf("Start", leinwand, steuerung.start, "Start").gameObject;
         steuerung.finishButton = Bau.Knopf("Fertig", leinwand, steuerung.submit, "Fertig").gameObject;
         steuerung.inputField = Bau.Neu<InputFieldMorse>("InputFieldMorse", leinwand);

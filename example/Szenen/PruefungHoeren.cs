@@ -10,7 +10,7 @@ public static partial class Szenen
         steuerung.ANZ_ZU_RATEN = 20;
         steuerung.morse = Bau.Morse("Morse", leinwand);
         steuerung.anzeigeBuchstabe = Bau.Text("AnzeigeBuchstabe", leinwand, string.Empty);
-        steuerung.keyboard = Bau.Schreibtastatur(leinwand).gameObject;
+        steuerung.keyboard = Bau.Tastatur(leinwand).gameObject;
         steuerung.schleife = Bau.Bild("Schleife", leinwand).gameObject;
         steuerung.startButton = Bau.Knopf("Start", leinwand, steuerung.start, "Start").gameObject;
         PopUps(leinwand);
