@@ -41,10 +41,6 @@ public class Keyboard : MonoBehaviour
     private void tasteGedrueckt(string zeichen)
     {
         LevelController levelController = FindObjectOfType<LevelController>();
-        if (levelController == null)
-        {
-            return;
-        }
         if (zeichen == "backspace")
         {
             levelController.keyboardBackspace();
@@ -103,7 +99,7 @@ public class Keyboard : MonoBehaviour
     {
         foreach (Buchstabe b in GlobaleStates.Instance.hoerenBuchstaben)
         {
-            if (b != null && b.buchstabe == zeichen)
+            if (b.buchstabe == zeichen)
             {
                 return true;
             }

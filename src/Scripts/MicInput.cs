@@ -16,7 +16,7 @@ public class MicInput : MonoBehaviour
 
     private void Update()
     {
-        bool sollAufnehmen = GlobaleEinstellungen.Instance != null && GlobaleEinstellungen.Instance.useMicInput && Microphone.devices.Length > 0;
+        bool sollAufnehmen = GlobaleEinstellungen.Instance.useMicInput && Microphone.devices.Length > 0;
         if (sollAufnehmen && !nimmtAuf)
         {
             clip = Microphone.Start(null, true, 1, SAMPLE_RATE);

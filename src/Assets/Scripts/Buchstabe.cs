@@ -77,13 +77,9 @@ public class Buchstabe
 
     public static Buchstabe findByBuchstabe(string buchstabe)
     {
-        if (buchstabe == null || GlobaleStates.Instance == null || GlobaleStates.Instance.alleBuchstaben == null)
-        {
-            return null;
-        }
         foreach (Buchstabe b in GlobaleStates.Instance.alleBuchstaben)
         {
-            if (b != null && b.buchstabe == buchstabe)
+            if (b.buchstabe == buchstabe)
             {
                 return b;
             }
@@ -100,15 +96,11 @@ public class Buchstabe
         {
             return false;
         }
-        return MorseDictionary.dictionary != null && MorseDictionary.dictionary.GetCode(buchstabe) != null;
+        return MorseDictionary.dictionary.GetCode(buchstabe) != null;
     }
 
     public static Buchstabe getWeightedBuchstabeHoeren(Buchstabe[] buchstaben)
     {
-        if (buchstaben == null || buchstaben.Length == 0)
-        {
-            return null;
-        }
         float[] gewichte = new float[buchstaben.Length];
         for (int i = 0; i < buchstaben.Length; i++)
         {
@@ -119,10 +111,6 @@ public class Buchstabe
 
     public static Buchstabe getWeightedBuchstabeGeben(Buchstabe[] buchstaben)
     {
-        if (buchstaben == null || buchstaben.Length == 0)
-        {
-            return null;
-        }
         float[] gewichte = new float[buchstaben.Length];
         for (int i = 0; i < buchstaben.Length; i++)
         {
@@ -133,10 +121,6 @@ public class Buchstabe
 
     public static Buchstabe getRandomZeichen(Buchstabe[] buchstaben)
     {
-        if (buchstaben == null || buchstaben.Length == 0)
-        {
-            return null;
-        }
         return buchstaben[UnityEngine.Random.Range(0, buchstaben.Length)];
     }
 

@@ -57,6 +57,9 @@ public class MorseDictionary
         hinzufuegen("/", "-..-.");
         hinzufuegen("=", "-...-");
 
+        codes[" "] = "/";
+        buchstaben[string.Empty] = string.Empty;
+        buchstaben[IRRUNG_CODE] = IRRUNG;
         dictionary = this;
     }
 
@@ -71,20 +74,8 @@ public class MorseDictionary
     /// </summary>
     public string GetCode(string letter)
     {
-        if (letter == null)
-        {
-            return null;
-        }
-        if (letter == " ")
-        {
-            return "/";
-        }
         string code;
-        if (codes.TryGetValue(letter, out code))
-        {
-            return code;
-        }
-        return null;
+        return codes.TryGetValue(letter, out code) ? code : null;
     }
 
     /// <summary>
@@ -92,23 +83,7 @@ public class MorseDictionary
     /// </summary>
     public string GetLetter(string code)
     {
-        if (code == null)
-        {
-            return null;
-        }
-        if (code == string.Empty)
-        {
-            return string.Empty;
-        }
-        if (code == IRRUNG_CODE)
-        {
-            return IRRUNG;
-        }
         string buchstabe;
-        if (buchstaben.TryGetValue(code, out buchstabe))
-        {
-            return buchstabe;
-        }
-        return null;
+        return buchstaben.TryGetValue(code, out buchstabe) ? buchstabe : null;
     }
 }

@@ -32,11 +32,6 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoint
 
     private void eingabeSetzen(PointerEventData eventData)
     {
-        if (radius <= 0)
-        {
-            eingabe = Vector2.zero;
-            return;
-        }
         eingabe = Vector2.ClampMagnitude((eventData.position - (Vector2)transform.position) / radius, 1);
     }
 }

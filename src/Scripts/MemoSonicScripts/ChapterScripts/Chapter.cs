@@ -95,7 +95,7 @@ public class Chapter
     public static bool isTreibstoffAllowed(string sceneName)
     {
         Chapter chapter = currentChapter();
-        return chapter != null && limit(chapter.treibstoffLimit, sceneName) > getValue(chapter.treibstoffGeholt, sceneName);
+        return limit(chapter.treibstoffLimit, sceneName) > getValue(chapter.treibstoffGeholt, sceneName);
     }
 
     /// <summary>
@@ -104,15 +104,11 @@ public class Chapter
     public static bool isRaumschiffAllowed(string sceneName)
     {
         Chapter chapter = currentChapter();
-        return chapter != null && limit(chapter.raumschiffLimit, sceneName) > getValue(chapter.raumschiffGeholt, sceneName);
+        return limit(chapter.raumschiffLimit, sceneName) > getValue(chapter.raumschiffGeholt, sceneName);
     }
 
     public static bool containsKey(List<KeyValuePair<string, int>> list, string key)
     {
-        if (list == null)
-        {
-            return false;
-        }
         foreach (KeyValuePair<string, int> pair in list)
         {
             if (pair.Key == key)
@@ -138,34 +134,22 @@ public class Chapter
 
     private static Chapter currentChapter()
     {
-        GlobaleStates states = GlobaleStates.Instance;
-        if (states == null || states.chapters == null || states.currentChapterId < 0 || states.currentChapterId >= states.chapters.Length)
-        {
-            return null;
-        }
-        return states.chapters[states.currentChapterId];
+        return GlobaleStates.Instance.chapters[GlobaleStates.Instance.currentChapterId];
     }
 
     private static int limit(Dictionary<string, int> limits, string sceneName)
     {
         int wert;
-        if (limits != null && sceneName != null && limits.TryGetValue(sceneName, out wert))
-        {
-            return wert;
-        }
-        return 0;
+        return limits.TryGetValue(sceneName, out wert) ? wert : 0;
     }
 
     private static int getValue(List<KeyValuePair<string, int>> list, string key)
     {
-        if (list != null)
+        foreach (KeyValuePair<string, int> pair in list)
         {
-            foreach (KeyValuePair<string, int> pair in list)
+            if (pair.Key == key)
             {
-                if (pair.Key == key)
-                {
-                    return pair.Value;
-                }
+                return pair.Value;
             }
         }
         return 0;
@@ -185,10 +169,6 @@ public class SpielAnzahl
 
     public static SpielAnzahl[] ausListe(List<KeyValuePair<string, int>> list)
     {
-        if (list == null)
-        {
-            return new SpielAnzahl[0];
-        }
         SpielAnzahl[] eintraege = new SpielAnzahl[list.Count];
         for (int i = 0; i < list.Count; i++)
         {
@@ -202,12 +182,9 @@ public class SpielAnzahl
     public static List<KeyValuePair<string, int>> zuListe(SpielAnzahl[] eintraege)
     {
         List<KeyValuePair<string, int>> list = new List<KeyValuePair<string, int>>();
-        if (eintraege != null)
+        foreach (SpielAnzahl eintrag in eintraege)
         {
-            foreach (SpielAnzahl eintrag in eintraege)
-            {
-                list.Add(new KeyValuePair<string, int>(eintrag.sceneName, eintrag.anzahl));
-            }
+            list.Add(new KeyValuePair<string, int>(eintrag.sceneName, eintrag.anzahl));
         }
         return list;
     }

@@ -25,10 +25,6 @@ public class InputFieldMorse : MonoBehaviour
     /// </summary>
     public void keyboardInput(string key)
     {
-        if (key == null)
-        {
-            return;
-        }
         foreach (char zeichen in key)
         {
             if (char.IsWhiteSpace(zeichen))
@@ -86,9 +82,6 @@ public class InputFieldMorse : MonoBehaviour
 
     private void anzeigen()
     {
-        if (text)
-        {
-            text.text = inhalt;
-        }
+        text.text = inhalt;
     }
 }

@@ -38,15 +38,7 @@ public class Schiff : MonoBehaviour
     public void setPosition(Vector2 position)
     {
         this.position = position;
-        if (transform.parent == null)
-        {
-            return;
-        }
         RectTransform brett = transform.parent.GetComponent<RectTransform>();
-        if (brett == null)
-        {
-            return;
-        }
         int groesse = LevelController_Schiffeversenken.GROESSE;
         float breite = brett.rect.width;
         float hoehe = brett.rect.height;
@@ -83,7 +75,6 @@ public class Schiff : MonoBehaviour
     /// </summary>
     public bool hit(Vector2 pos)
     {
-        trefferPruefen();
         for (int i = 0; i < laenge; i++)
         {
             Vector2 teil = position + directions() * i;
@@ -98,7 +89,6 @@ public class Schiff : MonoBehaviour
 
     public bool versenkt()
     {
-        trefferPruefen();
         foreach (bool teilGetroffen in getroffen)
         {
             if (!teilGetroffen)
@@ -116,24 +106,6 @@ public class Schiff : MonoBehaviour
 
     public void setVisibility(bool visible)
     {
-        SpriteRenderer spriteRenderer = GetComponent<SpriteRenderer>();
-        if (spriteRenderer)
-        {
-            spriteRenderer.enabled = visible;
-        }
-        Image image = GetComponent<Image>();
-        if (image)
-        {
-            image.enabled = visible;
-        }
-    }
-
-    // legt die Treffer an, falls noch keine da sind oder sich die Länge geändert hat
-    private void trefferPruefen()
-    {
-        if (getroffen == null || getroffen.Length != laenge)
-        {
-            trefferLoeschen();
-        }
+        GetComponent<Image>().enabled = visible;
     }
 }
