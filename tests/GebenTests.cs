@@ -319,6 +319,36 @@ public class GebenTests
         Versenken(spiel, spiel.schiffeSpieler1);
         Assert.Equal(State.succeeded, spiel.state);
         Assert.Equal("Gewonnen!", Text("Textanzeige").text);
+        // on the Map a win goes back to the Hafen after 1.5 s
+        Assert.Contains("Szene: Map", Umgebung.Befehl("wait 1.5"));
+        Assert.Equal((Vector2)GameObject.Find("Hafen").transform.position, (Vector2)Umgebung.Finde<PlayerController>().transform.position);
+    }
+
+    [Fact]
+    public void SchiffeversenkenComputerGegenComputerEndetImMenu()
+    {
+        Umgebung.Zuruecksetzen();
+        GlobaleEinstellungen.Instance.usingMap = false;
+        Umgebung.Laden("Schiffeversenken");
+        Umgebung.Befehl("click Einstellungen");
+        Umgebung.Befehl("set ComputerVerzoegert 0");
+        Umgebung.Befehl("set SchiessenVerzoegert 0");
+        Umgebung.Befehl("set ComputerGegenComputer 1");
+        Umgebung.Befehl("click EinstellungenZurueck");
+        Umgebung.Befehl("click StartEinzel");
+        LevelController_Schiffeversenken spiel = Umgebung.Finde<LevelController_Schiffeversenken>();
+        // every turn taken by the computer, each shot at a field it can still aim at, until one fleet is sunk
+        string ausgabe = string.Empty;
+        for (int i = 0; i < 400 && spiel.state == State.running; i++)
+        {
+            ausgabe += Umgebung.Befehl("wait 1");
+        }
+        Assert.DoesNotContain("keine Möglichen Positionen", ausgabe);
+        Assert.Contains(Text("Textanzeige").text, new[] { "Gewonnen!", "Verloren!" });
+        // in the Menu the start buttons come back after 1.5 s
+        Assert.Null(GameObject.Find("StartEinzel"));
+        Umgebung.Befehl("wait 1.5");
+        Assert.NotNull(GameObject.Find("StartEinzel"));
     }
 
     [Fact]

@@ -56,10 +56,10 @@ public static partial class Szenen
         Bau.Knopf("EinstellungenZurueck", e, () => screenManager.SwitchScreen("MainScreen"), "Zurück");
     }
 
-    // ten ships (4, 3, 3, 2, 2, 2, 1, 1, 1, 1 fields) on the board
+    // ten ships (5, 4, 4, 3, 3, 3, 2, 2, 2, 2 fields) on the board
     private static Schiff[] Flotte(string name, Transform brett)
     {
-        int[] laengen = { 4, 3, 3, 2, 2, 2, 1, 1, 1, 1 };
+        int[] laengen = { 5, 4, 4, 3, 3, 3, 2, 2, 2, 2 };
         Schiff[] flotte = new Schiff[laengen.Length];
         for (int i = 0; i < laengen.Length; i++)
         {

@@ -172,7 +172,7 @@ public class LevelController_Schiffeversenken : LevelController {
 			textanzeige.text = SingletonSaver<GlobaleEinstellungen>.Instance.lang.gs("player")+" 1 "+SingletonSaver<GlobaleEinstellungen>.Instance.lang.gs("schiffeversenken.has_won")+"!";
 
 
-		end2 ();
+		StartCoroutine(successCoroutine());
     }
     IEnumerator successCoroutine()
     {
@@ -192,7 +192,7 @@ public class LevelController_Schiffeversenken : LevelController {
 		else
 			textanzeige.text = SingletonSaver<GlobaleEinstellungen>.Instance.lang.gs("player")+" 2 "+SingletonSaver<GlobaleEinstellungen>.Instance.lang.gs("schiffeversenken.has_won")+"!";
 
-		end2 ();
+		StartCoroutine(failCoroutine());
 	}
 	IEnumerator failCoroutine() {
 		yield return new WaitForSeconds(1.5f);
@@ -367,7 +367,6 @@ public class LevelController_Schiffeversenken : LevelController {
 					for(int l = 0; l<schiffe[spieler][j].laenge; l++) {
 						x = (int)(schiffe[spieler][j].getPosition()+l*schiffe[spieler][j].directions()).x;
 						y = (int)(schiffe[spieler][j].getPosition()+l*schiffe[spieler][j].directions()).y;
-						posFrei[x,y] = false;
 						if(x-1>= 0 && y-1 >= 0) posFrei[x-1,y-1] = false;
 						if(x-1>= 0) posFrei[x-1,y] = false;
 						if(x-1>= 0 && y+1 < GROESSE) posFrei[x-1,y+1] = false;
