@@ -3,6 +3,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Bau
@@ -138,11 +139,19 @@ public static class Bau
         return decoder;
     }
 
-    // the on-screen Morse key: pointer down and up go to Morsetaste as messages
+    // the on-screen Morse key: an EventTrigger hands its pointer down and up to the decoder's OnMorsetasteDown/Up
     public static GameObject Morsetaste(Transform eltern, MorseDecoder decoder)
     {
         Button knopf = Knopf("Morsetaste", eltern, null, "Morsetaste");
-        knopf.gameObject.AddComponent<Morsetaste>().morse = decoder;
+        EventTrigger trigger = knopf.gameObject.AddComponent<EventTrigger>();
+        EventTrigger.Entry runter = new EventTrigger.Entry();
+        runter.eventID = EventTriggerType.PointerDown;
+        runter.callback.AddListener(daten => decoder.OnMorsetasteDown());
+        trigger.triggers.Add(runter);
+        EventTrigger.Entry hoch = new EventTrigger.Entry();
+        hoch.eventID = EventTriggerType.PointerUp;
+        hoch.callback.AddListener(daten => decoder.OnMorsetasteUp());
+        trigger.triggers.Add(hoch);
         decoder.morsetaste = knopf;
         return knopf.gameObject;
     }

@@ -77,10 +77,10 @@ public static class Konsole
             switch (teile[0])
             {
                 case "key":
-                    Taste(teile[1], 0);
+                    Taste(teile[1], 0, Vector2.zero);
                     break;
                 case "hold":
-                    Taste(teile[1], Zahl(teile[2]));
+                    Taste(teile[1], Zahl(teile[2]), teile.Length > 4 ? new Vector2(Zahl(teile[3]), Zahl(teile[4])) : Vector2.zero);
                     break;
                 case "wait":
                     Laufen(Zahl(teile[1]));
@@ -98,7 +98,7 @@ public static class Konsole
                     Application.Quit();
                     break;
                 default:
-                    ausgabe.AppendLine("Befehle: key K, hold K SEKUNDEN, wait SEKUNDEN, click NAME, set NAME WERT, show, quit");
+                    ausgabe.AppendLine("Befehle: key K, hold K SEKUNDEN [DX DY], wait SEKUNDEN, click NAME, set NAME WERT, show, quit");
                     break;
             }
         }
@@ -129,8 +129,9 @@ public static class Konsole
         }
     }
 
-    // a key (a character or a KeyCode name), or an on-screen button by its GameObject name: pressed, held, released
-    private static void Taste(string name, float sekunden)
+    // a key (a character or a KeyCode name), or an on-screen button by its GameObject name: pressed (a button at versatz
+    // pixels from its centre), held, released
+    private static void Taste(string name, float sekunden, Vector2 versatz)
     {
         KeyCode code;
         string zeichen;
@@ -149,7 +150,7 @@ public static class Konsole
             return;
         }
         PointerEventData daten = new PointerEventData(null);
-        daten.position = go.transform.position;
+        daten.position = (Vector2)go.transform.position + versatz;
         Zeiger(go, daten, true);
         Laufen(sekunden);
         Zeiger(go, daten, false);
@@ -160,23 +161,19 @@ public static class Konsole
     {
         try
         {
-            if (runter && go.GetComponents<IPointerDownHandler>().Length > 0)
+            if (runter)
             {
                 foreach (IPointerDownHandler h in go.GetComponents<IPointerDownHandler>())
                 {
                     h.OnPointerDown(daten);
                 }
             }
-            else if (!runter && go.GetComponents<IPointerUpHandler>().Length > 0)
+            else
             {
                 foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>())
                 {
                     h.OnPointerUp(daten);
                 }
-            }
-            else
-            {
-                go.SendMessage(runter ? "OnPointerDown" : "OnPointerUp");
             }
         }
         catch (Exception e)

@@ -1,5 +1,7 @@
 // Tests of the sending games through the host's scenes: Space (or the on-screen key) held a dot or a dash at 5 wpm.
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -72,7 +74,9 @@ public class GebenTests
         for (int i = 0; i < 9; i++)
         {
             Umgebung.Befehl("wait 1");
-            Morsen(anzeige.text, "Morsetaste");
+            // the on-screen key sounds what it keys
+            string code = MorseDictionary.dictionary.GetCode(anzeige.text.ToLower());
+            Assert.Equal(code, string.Concat(Regex.Matches(Morsen(anzeige.text, "Morsetaste"), "Morse: (\\S+)").Select(m => m.Groups[1].Value)));
         }
         Assert.Equal(State.succeeded, spiel.state);
         Assert.Equal("90%", anzeige.text);

@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine: UnityEvent, the UI components the scripts use (Text, Image, Button.onClick, Slider and
-// Toggle firing onValueChanged when their value changes) and the EventSystems pointer interfaces.
+// Toggle firing onValueChanged when their value changes), the EventSystems pointer interfaces and EventTrigger.
 using System;
 using System.Collections.Generic;
 
@@ -143,6 +143,8 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
+    using UnityEngine.Events;
+
     public class EventSystem : Behaviour
     {
     }
@@ -180,5 +182,50 @@ namespace UnityEngine.EventSystems
     public interface IDragHandler : IEventSystemHandler
     {
         void OnDrag(PointerEventData eventData);
+    }
+
+    public enum EventTriggerType
+    {
+        PointerDown,
+        PointerUp
+    }
+
+    // a component that hands its object's pointer events to the callbacks of its entries for that event
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+    {
+        [Serializable]
+        public class TriggerEvent : UnityEvent<BaseEventData>
+        {
+        }
+
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerDown;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        public List<Entry> triggers = new List<Entry>();
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+            Ausloesen(EventTriggerType.PointerDown, eventData);
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+            Ausloesen(EventTriggerType.PointerUp, eventData);
+        }
+
+        private void Ausloesen(EventTriggerType typ, BaseEventData eventData)
+        {
+            foreach (Entry entry in triggers)
+            {
+                if (entry.eventID == typ)
+                {
+                    entry.callback.Invoke(eventData);
+                }
+            }
+        }
     }
 }
