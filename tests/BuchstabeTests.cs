@@ -2,11 +2,11 @@ using Xunit;
 
 public class BuchstabeTests
 {
-    private static void Pruefen(string eingabe, bool markieren, bool fehlende, int abstand, int indels, string farbig)
+    private static void Pruefen(string eingabe, bool markieren, bool fehlende, int abstand, int indels, string farbig, string ziel = "abcd")
     {
         string mitFarbe;
         int einAus;
-        Assert.Equal(abstand, Levenshtein.LevenshteinDistance(eingabe, "abcd", out mitFarbe, out einAus, markieren, fehlende));
+        Assert.Equal(abstand, Levenshtein.LevenshteinDistance(eingabe, ziel, out mitFarbe, out einAus, markieren, fehlende));
         Assert.Equal(indels, einAus);
         Assert.Equal(farbig, mitFarbe);
     }
@@ -20,6 +20,9 @@ public class BuchstabeTests
         Pruefen("abcxd", true, false, 1, 1, "abc<color=#ff0000>x</color>d");
         Pruefen("abd", true, true, 1, 1, "ab<color=#0000ff>c</color>d");
         Pruefen("abd", true, false, 1, 1, "abd");
+        // where two alignments cost the same, a right start stays unmarked: the rest is missing, or too much
+        Pruefen("umuuu", true, true, 6, 6, "umuuu" + string.Concat(System.Array.ConvertAll(" umuuu".ToCharArray(), c => "<color=#0000ff>" + c + "</color>")), "umuuu umuuu");
+        Pruefen("abcdd", true, true, 1, 1, "abcd<color=#ff0000>d</color>");
     }
 
     [Fact]

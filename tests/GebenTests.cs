@@ -185,18 +185,20 @@ public class GebenTests
         Transform wolke = GameObject.Find("Wolke1").transform;
         float x = wolke.localPosition.x;
         // an unknown code opens nothing; the letter of a falling one opens it
-        Code("......");
+        string ausgabe = Code("......");
         for (int i = 0; i < 300 && spiel.state == State.running; i++)
         {
             Fallschirm fallend = System.Array.Find(Object.FindObjectsOfType<Fallschirm>(), f => f.getBuchstabe() != string.Empty && f.GetComponent<Image>().sprite == f.spriteFall);
             if (fallend == null)
             {
-                Umgebung.Befehl("wait 0.5");
+                ausgabe += Umgebung.Befehl("wait 0.5");
                 continue;
             }
-            Morsen(fallend.getBuchstabe());
+            ausgabe += Morsen(fallend.getBuchstabe());
             Assert.Contains(fallend.GetComponent<Image>().sprite, fallend.farbenFlug);
         }
+        // the scene holds enough parachutes for every launch of the round
+        Assert.DoesNotContain("Zu wenig Fallschirme!", ausgabe);
         Assert.Equal(State.succeeded, spiel.state);
         Assert.Equal("Gewonnen!", Text("Textanzeige").text);
         Assert.NotEqual(x, wolke.localPosition.x);

@@ -24,6 +24,7 @@ public class MenuTests
     public void ErsterStartSchreibtVorgabenZweiterLiestSie()
     {
         Umgebung.Zuruecksetzen();
+        Assert.DoesNotContain("Exception", Umgebung.start);
         string saves = Path.Combine(Umgebung.daten, "Saves");
         File.Delete(Path.Combine(saves, "Einstellungen.xml"));
         File.Delete(Path.Combine(saves, "States.xml"));

@@ -13,12 +13,16 @@ public static class Umgebung
     public static readonly string daten = Path.Combine(Path.GetTempPath(), "MemoSonicTests-" + Guid.NewGuid().ToString("N"));
     private static bool gestartet;
 
+    // what the boot printed (a first start: no saves yet)
+    public static string start;
+
     public static void Starten()
     {
         if (!gestartet)
         {
             gestartet = true;
             Konsole.Starten(new[] { "--data", daten });
+            start = Konsole.Ausgabe();
         }
     }
 

@@ -28,7 +28,8 @@ public static partial class Szenen
 
         LevelController_Fallschirme controller = GebenSteuerung<LevelController_Fallschirme>(leinwand);
         controller.anzZuRaten = 20;
-        controller.anzFallschirme = 5;
+        // a parachute for each letter of the round: an opened one is in the air for about 29 s, so up to 11 are out at once
+        controller.anzFallschirme = controller.anzZuRaten;
         controller.morse = decoder;
         controller.himmel = himmel;
         controller.textanzeige = Bau.Text("Textanzeige", leinwand, string.Empty);

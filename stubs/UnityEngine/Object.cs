@@ -227,7 +227,17 @@ namespace UnityEngine
             return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
         }
 
-        // null fields get what the serializer gives: empty arrays and lists, "" strings, new [Serializable] objects
+        // the element types Unity serializes in an array or a list: primitives, enums, strings, engine types,
+        // [Serializable] structs and classes of the game
+        private static bool istSerialisierbaresElement(Type t)
+        {
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || istStandIn(t) || typeof(Object).IsAssignableFrom(t)
+                || (t.IsValueType && t.IsSerializable && !t.IsGenericType && (t.Namespace == null || !t.Namespace.StartsWith("System")))
+                || istSerialisierbareKlasse(t);
+        }
+
+        // null fields get what the serializer gives: empty arrays and lists (of element types it serializes), "" strings,
+        // new [Serializable] objects
         internal static void Vorbelegen(object ziel, int tiefe)
         {
             if (tiefe > 7 || istStandIn(ziel.GetType()))
@@ -245,11 +255,11 @@ namespace UnityEngine
                 {
                     f.SetValue(ziel, string.Empty);
                 }
-                else if (t.IsArray && t.GetArrayRank() == 1 && !t.GetElementType().IsArray)
+                else if (t.IsArray && t.GetArrayRank() == 1 && istSerialisierbaresElement(t.GetElementType()))
                 {
                     f.SetValue(ziel, Array.CreateInstance(t.GetElementType(), 0));
                 }
-                else if (istListe(t))
+                else if (istListe(t) && istSerialisierbaresElement(t.GetGenericArguments()[0]))
                 {
                     f.SetValue(ziel, Activator.CreateInstance(t));
                 }

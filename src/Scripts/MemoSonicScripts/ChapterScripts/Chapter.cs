@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 /// Ein Kapitel: ab welchem Level es beginnt, welche Geschwindigkeiten es mindestens verlangt
 /// und wie oft ein Sieg in einem Spiel darin Treibstoff und Raumschiffteile bringt
 /// </summary>
+[System.Serializable]
 public class Chapter
 {
     public int id;
