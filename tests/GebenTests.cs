@@ -220,7 +220,7 @@ public class GebenTests
     }
 
     // Schiffeversenken without delays (set in its settings; Escape there goes back to the main screen), started
-    private static LevelController_Schiffeversenken Schiffeversenken(string start)
+    private static LevelController_Schiffeversenken Schiffeversenken(string start, bool computerGegenComputer = false)
     {
         Umgebung.Zuruecksetzen();
         Random.InitState(5);
@@ -228,6 +228,7 @@ public class GebenTests
         Umgebung.Befehl("click Einstellungen");
         Umgebung.Befehl("set ComputerVerzoegert 0");
         Umgebung.Befehl("set SchiessenVerzoegert 0");
+        Umgebung.Befehl("set ComputerGegenComputer " + (computerGegenComputer ? 1 : 0));
         Umgebung.Befehl("key Escape");
         Assert.NotNull(GameObject.Find("MainScreen"));
         Assert.Equal("Schiffeversenken", SceneManager.GetActiveScene().name);
@@ -333,16 +334,8 @@ public class GebenTests
     [Fact]
     public void SchiffeversenkenComputerGegenComputerEndetImMenu()
     {
-        Umgebung.Zuruecksetzen();
+        LevelController_Schiffeversenken spiel = Schiffeversenken("StartEinzel", true);
         GlobaleEinstellungen.Instance.usingMap = false;
-        Umgebung.Laden("Schiffeversenken");
-        Umgebung.Befehl("click Einstellungen");
-        Umgebung.Befehl("set ComputerVerzoegert 0");
-        Umgebung.Befehl("set SchiessenVerzoegert 0");
-        Umgebung.Befehl("set ComputerGegenComputer 1");
-        Umgebung.Befehl("click EinstellungenZurueck");
-        Umgebung.Befehl("click StartEinzel");
-        LevelController_Schiffeversenken spiel = Umgebung.Finde<LevelController_Schiffeversenken>();
         // every turn taken by the computer, each shot at a field it can still aim at, until one fleet is sunk
         string ausgabe = string.Empty;
         for (int i = 0; i < 400 && spiel.state == State.running; i++)

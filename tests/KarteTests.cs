@@ -50,10 +50,11 @@ public class KarteTests
         Vector2 start = spieler.position;
         // pressed at its centre it gives no input; 40 left and 30 up of it, the player walks that way
         Umgebung.Befehl("hold Joystick 0.5");
-        Assert.Equal(start, (Vector2)spieler.position);
+        Vector2 mitte = spieler.position;
         Umgebung.Befehl("hold Joystick 0.5 -40 30");
         Vector2 weg = (Vector2)spieler.position - start;
         Application.platform = plattform;
+        Assert.Equal(start, mitte);
         Assert.True(weg.magnitude > 1);
         Assert.True(Vector2.Distance(weg.normalized, new Vector2(-0.8f, 0.6f)) < 0.05f);
     }
