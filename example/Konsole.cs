@@ -38,7 +38,13 @@ public static class Konsole
             }
             else if (args[i] == "--platform" && i + 1 < args.Length)
             {
-                Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[++i], true);
+                RuntimePlatform plattform;
+                if (!Enum.TryParse(args[++i], true, out plattform))
+                {
+                    Console.Error.WriteLine("Die Plattform " + args[i] + " gibt es nicht.");
+                    return false;
+                }
+                Application.platform = plattform;
             }
             else if (args[i] == "--data" && i + 1 < args.Length)
             {

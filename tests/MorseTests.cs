@@ -74,6 +74,25 @@ public class MorseTests
     }
 
     [Fact]
+    public void DecoderMeldetDasEndeDerEingabeNurNachEingabeUndNachDerPauseSeinerGeschwindigkeit()
+    {
+        MorseDecoder decoder = Aufbauen();
+        int ende = 0;
+        decoder.morseEndeDelegate = () => ende++;
+        // the on-screen key released while not listening is no input
+        decoder.OnMorsetasteUp();
+        decoder.hoerenStarten();
+        Umgebung.Befehl("wait 6");
+        Assert.Equal(0, ende);
+        // at 20 words per minute the input ends 1.2 s after the last key (at 5: 4.8 s)
+        GlobaleEinstellungen.Instance.gebenGeschwindigkeit = 20;
+        decoder.hoerenStarten();
+        Umgebung.Befehl("hold Space 0.06");
+        Umgebung.Befehl("wait 1.3");
+        Assert.Equal(1, ende);
+    }
+
+    [Fact]
     public void CodeAuswertenStreichtDasWortVorHH()
     {
         MorseDecoder decoder = Aufbauen();

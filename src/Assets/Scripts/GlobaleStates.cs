@@ -311,7 +311,7 @@ public class GlobaleStates : SingletonSaver<GlobaleStates>
                     delegate () { return GlobaleStates.Instance.findGame("Buchstabenraten").erfolgreich; }),
                 new Game(GlobaleEinstellungen.Instance.lang.gs("Fuchsjagd"), "Fuchsjagd", "condition.chapter.2", false,
                     delegate () { return this.currentChapterId >= 2; }),
-                new Game(GlobaleEinstellungen.Instance.lang.gs(""), "Fallschirme", "condition.FuenfergruppenGeben", false,
+                new Game(GlobaleEinstellungen.Instance.lang.gs("Fallschirme"), "Fallschirme", "condition.FuenfergruppenGeben", false,
                     delegate () { return this.currentChapterId >= 1 && GlobaleStates.Instance.findGame("GebenUebung").erfolgreich; }),
                 new Game(GlobaleEinstellungen.Instance.lang.gs("Schiffeversenken"), "Schiffeversenken", "condition.Schiffeversenken", false,
                     delegate () { return this.currentChapterId >= 5 && gebenBuchstabenFreigeschaltet(neededForSchiffeversenken); }),

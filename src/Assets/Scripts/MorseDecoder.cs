@@ -72,7 +72,7 @@ public class MorseDecoder : MonoBehaviour
         // Zeit für ein kurzes Zeichen in ms nach Paris-Standard
         if (wpmOhnePause != 0) kurz = 1200 / wpmOhnePause;
         lang = 3 * kurz;
-        zeitBisEndeSenden = 1.2f / SingletonSaver<GlobaleEinstellungen>.Instance.gebenGeschwindigkeit * 20;
+        zeitBisEndeSenden = 1.2f / wpmOhnePause * 20;
 
         morse = GetComponent<MorseGenerator>();
         audioSource = GetComponent<AudioSource>();
@@ -96,6 +96,7 @@ public class MorseDecoder : MonoBehaviour
             kurz = 1200 / wpmOhnePause;
             lang = 3 * kurz;
         }
+        zeitBisEndeSenden = 1.2f / wpmOhnePause * 20;
 
         hoeren = true;
         zeitstempelTaste = Time.time;
@@ -105,11 +106,13 @@ public class MorseDecoder : MonoBehaviour
         morseButtonDown = false;
         morseButtonUp = false;
         morseButtonPressed = false;
+        spielerMorsend = false;
     }
 
     public void hoerenStoppen()
     {
         hoeren = false;
+        morse.gibtTonVonSich = false;
         blink.SetActive(false);
         buchstabenCode = string.Empty;
         morseButtonDown = false;
@@ -205,8 +208,9 @@ public class MorseDecoder : MonoBehaviour
                 }
             }
         }
+        // ein Loslassen im selben Frame wie das Drücken wird im nächsten Frame ausgewertet
+        morseButtonUp = morseButtonDown && morseButtonUp;
         morseButtonDown = false;
-        morseButtonUp = false;
     }
 
     public string codeAuswerten()

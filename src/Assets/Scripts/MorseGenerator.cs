@@ -22,6 +22,7 @@ public class MorseGenerator : MonoBehaviour
     public Text buchstabeAnzeige;
     private AudioSource audioSource;
     public float volume;
+    private float aufwaermenBis;
 
     private VoidDelegateVoid morseEndeDelegate;
     private VoidDelegateVoid stringEndeDelegate;
@@ -53,6 +54,7 @@ public class MorseGenerator : MonoBehaviour
 
     private System.Collections.IEnumerator warmUp()
     {
+        aufwaermenBis = Time.time + 0.1f;
         audioSource.volume = 0.01f;
         yield return new WaitForSeconds(0.1f);
         audioSource.volume = 0;
@@ -65,7 +67,7 @@ public class MorseGenerator : MonoBehaviour
         {
             audioSource.volume = volume;
         }
-        else
+        else if (Time.time >= aufwaermenBis)
         {
             audioSource.volume = 0;
         }

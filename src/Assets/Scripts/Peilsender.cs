@@ -40,7 +40,7 @@ public class Peilsender : MonoBehaviour
                 unterschied = 360 - unterschied;
             }
 
-            morse.volume = unterschied / 180 + 0.1f;
+            morse.volume = 1 - unterschied / 180 + 0.1f;
 
             if (morstGerade && !morse.istBeschaeftigt())
             {

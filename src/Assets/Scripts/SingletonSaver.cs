@@ -45,7 +45,7 @@ public abstract class SingletonSaver<T> : MonoBehaviour
             }
             else if (Application.platform == RuntimePlatform.WebGLPlayer)
             {
-                fileSavePath = Path.Combine(Application.streamingAssetsPath, "Saves/");
+                fileSavePath = Path.Combine(Application.persistentDataPath, "Saves/");
             }
             else
             {
@@ -85,8 +85,14 @@ public abstract class SingletonSaver<T> : MonoBehaviour
         }
         XmlSerializer serializer = new XmlSerializer(serializedData.GetType());
         FileStream stream = File.Create(fileSavePath + fileName + ".xml");
-        serializer.Serialize(stream, data);
-        stream.Close();
+        try
+        {
+            serializer.Serialize(stream, data);
+        }
+        finally
+        {
+            stream.Close();
+        }
     }
 
     public void loadFromXml()
@@ -95,17 +101,28 @@ public abstract class SingletonSaver<T> : MonoBehaviour
         {
             XmlSerializer xmlser = new XmlSerializer(serializedData.GetType());
             FileStream stream = File.Open(fileSavePath + fileName + ".xml", FileMode.Open);
-            if (serializedData.GetType() == typeof(EinstellungenData))
+            try
             {
-                serializedData = xmlser.Deserialize(stream) as EinstellungenData;
+                if (serializedData.GetType() == typeof(EinstellungenData))
+                {
+                    serializedData = xmlser.Deserialize(stream) as EinstellungenData;
+                }
+                else if (serializedData.GetType() == typeof(StatesData))
+                {
+                    serializedData = xmlser.Deserialize(stream) as StatesData;
+                }
+                else
+                {
+                    Debug.LogError("The Type of serializedData is not known in SingletonSaver");
+                }
             }
-            else if (serializedData.GetType() == typeof(StatesData))
+            catch (InvalidOperationException)
             {
-                serializedData = xmlser.Deserialize(stream) as StatesData;
-            }
-            else
-            {
-                Debug.LogError("The Type of serializedData is not known in SingletonSaver");
+                //a file in an unreadable format: the default states, as when there is no file
+                stream.Close();
+                setToDefaults();
+                saveToXml();
+                return;
             }
             stream.Close();
             setData(serializedData);
@@ -129,10 +146,16 @@ public abstract class SingletonSaver<T> : MonoBehaviour
         }
         //Create a file with our path	
         FileStream fileStream = File.Create(fileSavePath + fileName + ".dat");
-        SingletonSaverData data = getData();
-        //We write in this file
-        serializer.Serialize(fileStream, data);
-        fileStream.Close();
+        try
+        {
+            SingletonSaverData data = getData();
+            //We write in this file
+            serializer.Serialize(fileStream, data);
+        }
+        finally
+        {
+            fileStream.Close();
+        }
     }
 
     public void loadFromBinary()

@@ -21,6 +21,7 @@ public class StatisticsScrollList : MonoBehaviour
 			childs.Add(child.gameObject);
 		}
 		childs.ForEach(child => Destroy(child));
+		itemList.Clear();
 
 		// neue Items einsetzen.
 		for (int i = 0; i < buchstaben.Length; i++)

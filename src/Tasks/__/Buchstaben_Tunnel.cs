@@ -46,7 +46,7 @@ public class Buchstaben_Tunnel : MonoBehaviour
 
 				for (int z = 0; z < 4; z++)
 				{
-					Transform pfadObj = Instantiate(pfadPrefab, new Vector3(xPos+rect.rect.width/20, yPos+rect.rect.width/20, zPos), Quaternion.identity);
+					Transform pfadObj = Instantiate(pfadPrefab, new Vector3(xPos+rect.rect.width/20, yPos+rect.rect.height/20, zPos), Quaternion.identity);
 					pfadObj.transform.SetParent(gameObject.transform, false);
                     
 					pfadObj.gameObject.SetActive(false);

@@ -96,7 +96,7 @@ public class ActionItemController : MonoBehaviour {
                     currentWidth = 0;
                     height++;
 
-                    if (formatedString.LastIndexOf(' ') != -1) {
+                    if (formatedString.LastIndexOf(' ') > formatedString.LastIndexOf('\n')) {
                         formatedString = formatedString.Substring(0, formatedString.LastIndexOf(' ')) + '\n' + formatedString.Substring(formatedString.LastIndexOf(' ') + 1);
                         retval = true;
                     } else {

@@ -25,7 +25,7 @@ public class Buchstaben_Moorsumpf : MonoBehaviour {
 				buchstaben[x, y] = newBuchstabe.GetComponent<Text>();
 				buchstaben[x, y].text = string.Empty;
 
-				Transform newPfad = Instantiate(pfadPrefab, new Vector3(posX + (rect.rect.width / (LevelController_Moorsumpf.WIDTH*2)), posY + (rect.rect.width / (LevelController_Moorsumpf.HEIGHT * 2)), posZ), Quaternion.identity) as Transform;
+				Transform newPfad = Instantiate(pfadPrefab, new Vector3(posX + (rect.rect.width / (LevelController_Moorsumpf.WIDTH*2)), posY + (rect.rect.height / (LevelController_Moorsumpf.HEIGHT * 2)), posZ), Quaternion.identity) as Transform;
 				newPfad.transform.SetParent(gameObject.transform, false);
 				newPfad.gameObject.SetActive(false);
 				pfad[x, y] = newPfad;

@@ -272,14 +272,16 @@ public class LevelController_Schiffeversenken : LevelController {
 					int x = (int)(schiffe[spieler][shipHitIndex].getPosition().x+schiffe[spieler][shipHitIndex].directions().x*i);
 					int y = (int)(schiffe[spieler][shipHitIndex].getPosition().y+schiffe[spieler][shipHitIndex].directions().y*i);
 					treffer[spieler][x,y] = 'v';
-					zeichenZeichnen(spieler,x,y);
+					if(spieler == angezeigterSpieler)
+						zeichenZeichnen(spieler,x,y);
 				}
 				if(schiessenVerzoegert) {
 					audioSource.clip = soundBlubb;
 					audioSource.Play();
 				}
 			}
-			zeichenZeichnen (spieler,zielX,zielY);
+			if(spieler == angezeigterSpieler)
+				zeichenZeichnen (spieler,zielX,zielY);
 
 
 			if(!hit) {
@@ -582,7 +584,8 @@ public class LevelController_Schiffeversenken : LevelController {
 						}
 						if(!umgebenVonFreiemFeld) {
 							removePossiblePos(possiblePos,x,y);
-							kreuzeKreise[x,y].GetComponent<SpriteRenderer>().color = Color.grey;
+							if(debugComputer)
+								kreuzeKreise[x,y].GetComponent<SpriteRenderer>().color = Color.grey;
 						}
 					}
 				}
