@@ -7,7 +7,7 @@ using UnityEngine;
 public class Game
 {
     [NonSerialized, XmlIgnore]
-    public ScreenManager gameManager;
+    public ScreenManager screenManager;
 
     [XmlAttribute("sceneName")]
     public string sceneName;

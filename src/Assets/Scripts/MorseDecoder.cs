@@ -220,13 +220,13 @@ public class MorseDecoder : MonoBehaviour
         string tag = string.Empty;
 
         string[] woerter = text.Split('/');
-        foreach (string wort2 in woerter)
+        foreach (string wortCode in woerter)
         {
-            string[] buchstaben = wort2.Split(' ');
+            string[] buchstaben = wortCode.Split(' ');
             wort = string.Empty;
-            foreach (string buchstabe2 in buchstaben)
+            foreach (string buchstabeCode in buchstaben)
             {
-                buchstabe = MorseDictionary.dictionary.GetLetter(buchstabe2);
+                buchstabe = MorseDictionary.dictionary.GetLetter(buchstabeCode);
                 if (buchstabe == null) buchstabe = "X";
                 wort += buchstabe;
                 if (buchstabe == "HH")

@@ -192,8 +192,8 @@ public class LevelController_Bojen : LevelController
     {
         foreach (Boje boje in bojenInFahrtreihenfolge)
         {
-            bool anderejeBojeIstZuNah = true;
-            for (int i = 0; i < 10 && anderejeBojeIstZuNah; i++)
+            bool andereBojeIstZuNah = true;
+            for (int i = 0; i < 10 && andereBojeIstZuNah; i++)
             {
                 float xRandom = UnityEngine.Random.Range(topLeft.position.x, bottomRight.position.x);
                 float yRandom = UnityEngine.Random.Range(bottomRight.position.y, topLeft.position.y);
@@ -201,7 +201,7 @@ public class LevelController_Bojen : LevelController
                 Collider2D[] kollider = Physics2D.OverlapCircleAll(new Vector2(xRandom, yRandom), boje.GetComponent<CircleCollider2D>().radius * boje.transform.localScale.x * 2);
                 if (kollider.Length <= 1)
                 {
-                    anderejeBojeIstZuNah = false;
+                    andereBojeIstZuNah = false;
                 }
             }
 

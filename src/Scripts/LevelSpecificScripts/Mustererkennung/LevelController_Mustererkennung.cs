@@ -152,8 +152,8 @@ public class LevelController_Mustererkennung : LevelController
     void generateSequences()
     {
         chosenIndex = UnityEngine.Random.Range(0, NUM_POSSIBLE_SEQUENCES);
-        bool stringIstZuKurz = true;
-        for (int i = 0; i < 100 && stringIstZuKurz; i++)
+        bool stringIstMehrdeutig = true;
+        for (int i = 0; i < 100 && stringIstMehrdeutig; i++)
         {
             possibleTexts.text = string.Empty;
             for (int j = 0; j < NUM_POSSIBLE_SEQUENCES; j++)
@@ -178,12 +178,12 @@ public class LevelController_Mustererkennung : LevelController
                 wholeMorseString += Buchstabe.getRandomZeichen(SingletonSaver<GlobaleStates>.Instance.hoerenBuchstaben).buchstabe;
             }
 
-            stringIstZuKurz = false;
+            stringIstMehrdeutig = false;
             for (int j = 0; j < NUM_POSSIBLE_SEQUENCES; j++)
             {
                 if (j != chosenIndex && wholeMorseString.Contains(possibleMorseStrings[j]))
                 {
-                    stringIstZuKurz = true;
+                    stringIstMehrdeutig = true;
                     print("Didnt work");
                 }
             }

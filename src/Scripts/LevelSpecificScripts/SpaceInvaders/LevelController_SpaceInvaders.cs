@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 public class LevelController_SpaceInvaders : LevelController
 {
     //inspector
-    private const int CONST = 1;
+    private const int SEKUNDEN_BIS_WECHSEL = 1;
     private const int MONSTER_PRO_REIHE = 4;
     private const int MONSTER_REIHEN = 3;
 
@@ -57,7 +57,7 @@ public class LevelController_SpaceInvaders : LevelController
     {
         if (state == State.running)
         {
-            if (morse.istFertig() && Time.time > zeitstempel + CONST)
+            if (morse.istFertig() && Time.time > zeitstempel + SEKUNDEN_BIS_WECHSEL)
             {
                 zeitstempel = Time.time;
             }

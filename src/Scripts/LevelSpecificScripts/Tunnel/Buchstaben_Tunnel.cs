@@ -108,36 +108,36 @@ public class Buchstaben_Tunnel : MonoBehaviour
 			for (int x = 0; x < 10; x++)
 			{
 				zufaelligeBuchstaben.Clear();
-				foreach (Buchstabe xuny in SingletonSaver<GlobaleStates>.Instance.gebenBuchstaben)
+				foreach (Buchstabe buchstabe in SingletonSaver<GlobaleStates>.Instance.gebenBuchstaben)
 				{
 					legen = true;
 
-					if (xuny.buchstabe == getBuchstabeBeiPosition(x - 2, y))
+					if (buchstabe.buchstabe == getBuchstabeBeiPosition(x - 2, y))
 						legen = false;
 
-					if (xuny.buchstabe == getBuchstabeBeiPosition(x - 1, y + 1))
+					if (buchstabe.buchstabe == getBuchstabeBeiPosition(x - 1, y + 1))
 						legen = false;
 
-					if (xuny.buchstabe == getBuchstabeBeiPosition(x, y + 2))
+					if (buchstabe.buchstabe == getBuchstabeBeiPosition(x, y + 2))
 						legen = false;
 
-					if (xuny.buchstabe == getBuchstabeBeiPosition(x + 1, y + 1))
+					if (buchstabe.buchstabe == getBuchstabeBeiPosition(x + 1, y + 1))
 						legen = false;
 
-					if (xuny.buchstabe == getBuchstabeBeiPosition(x + 2, y))
+					if (buchstabe.buchstabe == getBuchstabeBeiPosition(x + 2, y))
 						legen = false;
 
-					if (xuny.buchstabe == getBuchstabeBeiPosition(x + 1, y - 1))
+					if (buchstabe.buchstabe == getBuchstabeBeiPosition(x + 1, y - 1))
 						legen = false;
 
-					if (xuny.buchstabe == getBuchstabeBeiPosition(x, y - 2))
+					if (buchstabe.buchstabe == getBuchstabeBeiPosition(x, y - 2))
 						legen = false;
 
-					if (xuny.buchstabe == getBuchstabeBeiPosition(x - 1, y - 1))
+					if (buchstabe.buchstabe == getBuchstabeBeiPosition(x - 1, y - 1))
 						legen = false;
 
 					if (legen)
-						zufaelligeBuchstaben.Add(xuny.buchstabe);
+						zufaelligeBuchstaben.Add(buchstabe.buchstabe);
 				}
 
 				buchstaben[x, y].text = zufaelligeBuchstaben[Random.Range(0, zufaelligeBuchstaben.Count)].ToUpper();

@@ -153,8 +153,8 @@ public class LevelController_FuenfergruppenHoeren : LevelController {
 
 	public bool testeGewonnen() {
 		string playerInputOut = string.Empty;
-		int selections = 0;
-		int errors = Levenshtein.LevenshteinDistance(inputField.text.text.ToLower().Trim(), textToMorse.ToLower().Trim(), out playerInputOut, out selections, true, false);
+		int indels = 0;
+		int errors = Levenshtein.LevenshteinDistance(inputField.text.text.ToLower().Trim(), textToMorse.ToLower().Trim(), out playerInputOut, out indels, true, false);
 		playerInput.text = playerInputOut.ToUpper();
 		inputField.text.gameObject.SetActive(false);
 

@@ -157,7 +157,7 @@ public class LevelController_Schiffeversenken : LevelController {
 		}
 		zeichneAlleZeichen(-1);
 	}
-	public void end2() {
+	public void startButtonsAnzeigen() {
 		startButtonEinzel.SetActive(true);
 		startButtonMehrspieler.SetActive(true);
 	}
@@ -180,7 +180,7 @@ public class LevelController_Schiffeversenken : LevelController {
 		if(SingletonSaver<GlobaleEinstellungen>.Instance.usingMap)
 			GameManager.Instance.LoadMenuOrMap("Hafen");
 		else
-			end2();
+			startButtonsAnzeigen();
     }
 	public override void fail() {
 		base.fail();
@@ -197,7 +197,7 @@ public class LevelController_Schiffeversenken : LevelController {
 	IEnumerator failCoroutine() {
 		yield return new WaitForSeconds(1.5f);
 		if(!SingletonSaver<GlobaleEinstellungen>.Instance.usingMap)
-			end2();
+			startButtonsAnzeigen();
 		else {
 			yield return new WaitForSeconds(1f);
 			GameManager.Instance.LoadMenuOrMap();
