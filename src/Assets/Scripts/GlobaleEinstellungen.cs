@@ -51,7 +51,7 @@ public class GlobaleEinstellungen : SingletonSaver<GlobaleEinstellungen>
         fileName = "Einstellungen";
         serializedData = new EinstellungenData();
 
-        MorseDictionary MD = new MorseDictionary();
+        new MorseDictionary();
 
         lang = new Lang(languageCode);
 
@@ -169,8 +169,7 @@ public class GlobaleEinstellungen : SingletonSaver<GlobaleEinstellungen>
     {
         lang.setLanguage(newLanguage);
         this.languageCode = newLanguage;
-        GlobaleStates G = GlobaleStates.Instance;
-        foreach (Game game in G.games)
+        foreach (Game game in GlobaleStates.Instance.games)
         {
             game.gameName = lang.gs(game.sceneName);
             if(OnLanguageChange != null)

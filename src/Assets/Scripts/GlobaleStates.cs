@@ -379,11 +379,8 @@ public class GlobaleStates : SingletonSaver<GlobaleStates>
 
     public void treibstoffundTeileUp(Game game)
     {
-        String x = "Trying treibstoffundTeileUp for " + game.sceneName + "\n";
-
         if (Chapter.isTreibstoffAllowed(game.sceneName))
         {
-            x += "TreibstoffAllowed\n";
             treibstoffUp(1);
             if(!Chapter.containsKey(chapters[currentChapterId].treibstoffGeholt, game.sceneName)) {
                 chapters[currentChapterId].treibstoffGeholt.Add(new KeyValuePair<string, int>(game.sceneName, 1));
@@ -394,7 +391,6 @@ public class GlobaleStates : SingletonSaver<GlobaleStates>
         
         if(Chapter.isRaumschiffAllowed(game.sceneName))
         {
-            x += "RaumschiffAllowed\n";
             raumschiffUp(1);
             if (!Chapter.containsKey(chapters[currentChapterId].raumschiffGeholt, game.sceneName))
             {

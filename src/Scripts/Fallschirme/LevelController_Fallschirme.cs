@@ -57,7 +57,7 @@ public class LevelController_Fallschirme : LevelController
             morse.letzterBuchstabeLoeschen();
             keyboardInString = string.Empty;
             
-            if ((float)anzCrash/(float)anzZuRaten > 0.1f)
+            if ((float)anzCrash/anzZuRaten > 0.1f)
             {
                 fail();
             }

@@ -37,7 +37,7 @@ public class SpaceshipController : MonoBehaviour {
 		audiosource = GetComponent<AudioSource> ();
 		feuer = new SpaceInvadersWaffe[feuerAnzahl];
 		for (int i = 0; i < feuerAnzahl; i++) {
-			feuer [i] = Instantiate<SpaceInvadersWaffe> (feuerPrefab, transform.parent).GetComponent<SpaceInvadersWaffe> ();
+			feuer [i] = Instantiate<SpaceInvadersWaffe> (feuerPrefab, transform.parent);
 			feuer [i].isSpaceship = true;
 		}
 		indexFeuer = 0;

@@ -20,12 +20,12 @@ public class Buchstaben_Moorsumpf : MonoBehaviour {
 				float posX = transform.position.x + ((x) * rect.rect.width / LevelController_Moorsumpf.WIDTH);
 				float posY = transform.position.y + ((y) * rect.rect.height / LevelController_Moorsumpf.HEIGHT);
 				float posZ = transform.position.z - 1;
-				Transform newBuchstabe = Instantiate(buchstabePrefab, new Vector3(posX, posY, posZ), Quaternion.identity) as Transform;
+				Transform newBuchstabe = Instantiate(buchstabePrefab, new Vector3(posX, posY, posZ), Quaternion.identity);
 				newBuchstabe.transform.SetParent(gameObject.transform, false);
 				buchstaben[x, y] = newBuchstabe.GetComponent<Text>();
 				buchstaben[x, y].text = string.Empty;
 
-				Transform newPfad = Instantiate(pfadPrefab, new Vector3(posX + (rect.rect.width / (LevelController_Moorsumpf.WIDTH*2)), posY + (rect.rect.height / (LevelController_Moorsumpf.HEIGHT * 2)), posZ), Quaternion.identity) as Transform;
+				Transform newPfad = Instantiate(pfadPrefab, new Vector3(posX + (rect.rect.width / (LevelController_Moorsumpf.WIDTH*2)), posY + (rect.rect.height / (LevelController_Moorsumpf.HEIGHT * 2)), posZ), Quaternion.identity);
 				newPfad.transform.SetParent(gameObject.transform, false);
 				newPfad.gameObject.SetActive(false);
 				pfad[x, y] = newPfad;

@@ -237,9 +237,7 @@ public class LevelController_Buchstabenraten : LevelController
             gesamt += i + ANZ_ZU_RATEN / 2;
         }
 
-        richtigGehabt = (richtigGehabt / gesamt);
-
-        return richtigGehabt;
+        return richtigGehabt / gesamt;
     }
 
     private void setProgressBar(float quote)

@@ -193,7 +193,7 @@ public class LevelController_PruefungGeben : LevelController
 
     private bool testeGewonnen()
     {
-        if ((float)richtigGehabt / (float)fortschritt >= 0.9f)
+        if ((float)richtigGehabt / fortschritt >= 0.9f)
             return true;
         return false;
     }
