@@ -78,7 +78,7 @@ public class LevelController_SpaceInvaders : LevelController
         anzeigeBuchstabe.text = string.Empty;
         keyboard.SetActive(false);
 
-        monsterUebrig = 12;
+        monsterUebrig = MONSTER_PRO_REIHE * MONSTER_REIHEN;
 
         for(int i = 0; i < MONSTER_REIHEN; i++)
         {

@@ -24,15 +24,15 @@ public class Buchstaben_Tunnel : MonoBehaviour
 	void Start ()
 	{
         RectTransform rect = GetComponent<RectTransform>();
-        buchstaben = new Text[10, 8];
-		pfadN = new Transform[10, 8];
-		pfadS = new Transform[10, 8];
-		pfadO = new Transform[10, 8];
-		pfadW = new Transform[10, 8];
+        buchstaben = new Text[LevelController_Tunnel.WIDTH, LevelController_Tunnel.HEIGHT];
+		pfadN = new Transform[LevelController_Tunnel.WIDTH, LevelController_Tunnel.HEIGHT];
+		pfadS = new Transform[LevelController_Tunnel.WIDTH, LevelController_Tunnel.HEIGHT];
+		pfadO = new Transform[LevelController_Tunnel.WIDTH, LevelController_Tunnel.HEIGHT];
+		pfadW = new Transform[LevelController_Tunnel.WIDTH, LevelController_Tunnel.HEIGHT];
 
-		for (int y = 0; y < 8; y++)
+		for (int y = 0; y < LevelController_Tunnel.HEIGHT; y++)
 		{
-			for (int x = 0; x < 10; x++)
+			for (int x = 0; x < LevelController_Tunnel.WIDTH; x++)
 			{
                 float xPos = x * rect.rect.width / 10;
                 float yPos = y * rect.rect.height / 10;
@@ -66,9 +66,9 @@ public class Buchstaben_Tunnel : MonoBehaviour
 			}
 		}
 
-		for (int y = 0; y < 8; y++)
+		for (int y = 0; y < LevelController_Tunnel.HEIGHT; y++)
 		{
-			for (int x = 0; x < 10; x++)
+			for (int x = 0; x < LevelController_Tunnel.WIDTH; x++)
 			{
 				pfadN[x, y].SetAsFirstSibling();
 				pfadO[x, y].SetAsFirstSibling();
@@ -88,9 +88,9 @@ public class Buchstaben_Tunnel : MonoBehaviour
 	/// </summary>
 	public void buchstabenZeichnen()
 	{
-		for (int y = 0; y < 8; y++)
+		for (int y = 0; y < LevelController_Tunnel.HEIGHT; y++)
 		{
-			for (int x = 0; x < 10; x++)
+			for (int x = 0; x < LevelController_Tunnel.WIDTH; x++)
 			{
 				buchstaben[x, y].text = "";
 			}
@@ -103,9 +103,9 @@ public class Buchstaben_Tunnel : MonoBehaviour
 
 		List<string> zufaelligeBuchstaben = new List<string>();
 		bool legen = false;
-		for (int y = 0; y < 8; y++)
+		for (int y = 0; y < LevelController_Tunnel.HEIGHT; y++)
 		{
-			for (int x = 0; x < 10; x++)
+			for (int x = 0; x < LevelController_Tunnel.WIDTH; x++)
 			{
 				zufaelligeBuchstaben.Clear();
 				foreach (Buchstabe buchstabe in SingletonSaver<GlobaleStates>.Instance.gebenBuchstaben)
@@ -147,9 +147,9 @@ public class Buchstaben_Tunnel : MonoBehaviour
 
 	public void buchstabenLoeschen()
 	{
-		for (int y = 0; y < 8; y++)
+		for (int y = 0; y < LevelController_Tunnel.HEIGHT; y++)
 		{
-			for (int x = 0; x < 10; x++)
+			for (int x = 0; x < LevelController_Tunnel.WIDTH; x++)
 			{
 				buchstaben[x, y].text = "";
 			}
@@ -158,9 +158,9 @@ public class Buchstaben_Tunnel : MonoBehaviour
 
 	public void pfadLoeschen()
 	{
-		for (int y = 0; y < 8; y++)
+		for (int y = 0; y < LevelController_Tunnel.HEIGHT; y++)
 		{
-			for (int x = 0; x < 10; x++)
+			for (int x = 0; x < LevelController_Tunnel.WIDTH; x++)
 			{
 				pfadN[x, y].transform.rotation = Quaternion.Euler(0, 0, 90);
 				pfadN[x, y].gameObject.SetActive(false);
@@ -184,7 +184,7 @@ public class Buchstaben_Tunnel : MonoBehaviour
 
 	public string getBuchstabeBeiPosition(float x, float y)
 	{
-		if (x < 0 || y < 0 || x > 9 || y > 7)
+		if (x < 0 || y < 0 || x > LevelController_Tunnel.WIDTH - 1 || y > LevelController_Tunnel.HEIGHT - 1)
 			return null;
 
 		return buchstaben[(int) x, (int) y].text.ToLower();
@@ -202,7 +202,7 @@ public class Buchstaben_Tunnel : MonoBehaviour
 
 	public bool isPathPossible(int x1, int y1, int x2, int y2)
 	{
-		if (x1 >= 0 && x2 >= 0 && y1 >= 0 && y2 >= 0 && x1 < 10 && x2 < 10 && y1 < 8 && y2 < 8)
+		if (x1 >= 0 && x2 >= 0 && y1 >= 0 && y2 >= 0 && x1 < LevelController_Tunnel.WIDTH && x2 < LevelController_Tunnel.WIDTH && y1 < LevelController_Tunnel.HEIGHT && y2 < LevelController_Tunnel.HEIGHT)
 		{
 			if (x1 > x2)
 				return pfadW[x1, y1].gameObject.activeInHierarchy || pfadO[x2, y1].gameObject.activeInHierarchy;

@@ -165,7 +165,7 @@ public class LevelController_Tunnel : LevelController
 	private void wegPlanen()
 	{
 		// Setzt gesamten Sumpf zurück
-		for (int y = 0; y < 8; y++)
+		for (int y = 0; y < HEIGHT; y++)
 		{
 			for (int x = 0; x < WIDTH; x++)
 			{
@@ -174,7 +174,7 @@ public class LevelController_Tunnel : LevelController
 		}
 
 		// Erzeuge den Planungsweg
-		Vector2 wegPlanung = new Vector2(9, 3);
+		Vector2 wegPlanung = new Vector2(PLAYER_ZIEL_X, PLAYER_ZIEL_Y);
 		bool sucheWeg = true;
 		bool backAtStart = false;
 		List<Vector2> moeglichePos = new List<Vector2>();
@@ -217,7 +217,7 @@ public class LevelController_Tunnel : LevelController
 				sumpf.setBuchstabeBeiPosition(wegPlanungAlt, "x");
 
 				// Check ziel x=9 y=3
-				if ((int) wegPlanung.x == 9 && (int) wegPlanung.y == 3)
+				if ((int) wegPlanung.x == PLAYER_ZIEL_X && (int) wegPlanung.y == PLAYER_ZIEL_Y)
 				{
 					sucheWeg = false;
 				}
@@ -274,7 +274,7 @@ public class LevelController_Tunnel : LevelController
 			sumpf.setBuchstabeBeiPosition(wegPlanungAlt, "w");
 
 			// Prüfe, ob der Anfangspunkt wieder erreicht ist
-			if ((int) wegPlanung.x == 9 && (int) wegPlanung.y == 3)
+			if ((int) wegPlanung.x == PLAYER_ZIEL_X && (int) wegPlanung.y == PLAYER_ZIEL_Y)
 			{
 				backAtStart = true;
 			}
@@ -291,7 +291,7 @@ public class LevelController_Tunnel : LevelController
         UnityEngine.MonoBehaviour.print("Starte Wegplangung");
 		
 		// Setzt gesamten Sumpf zurück
-		for (int y = 0; y < 8; y++)
+		for (int y = 0; y < HEIGHT; y++)
 		{
 			for (int x = 0; x < WIDTH; x++)
 			{
@@ -300,7 +300,7 @@ public class LevelController_Tunnel : LevelController
 		}
 
 		// Erzeuge den Planungsweg
-		Vector2 wegPlanung = new Vector2(9, 3);
+		Vector2 wegPlanung = new Vector2(PLAYER_ZIEL_X, PLAYER_ZIEL_Y);
 		bool sucheWeg = true;
 		bool backAtStart = false;
 		List<Vector2> moeglichePos = new List<Vector2>();
@@ -343,7 +343,7 @@ public class LevelController_Tunnel : LevelController
 				sumpf.setBuchstabeBeiPosition(wegPlanungAlt, "x");
 
 				// Check ziel x=9 y=3
-				if ((int) wegPlanung.x == 9 && (int) wegPlanung.y == 3)
+				if ((int) wegPlanung.x == PLAYER_ZIEL_X && (int) wegPlanung.y == PLAYER_ZIEL_Y)
 				{
 					sucheWeg = false;
 				}
@@ -404,7 +404,7 @@ public class LevelController_Tunnel : LevelController
 			sumpf.setBuchstabeBeiPosition(wegPlanungAlt, "w");
 
 			// Prüfe, ob der Anfangspunkt wieder erreicht ist
-			if ((int) wegPlanung.x == 9 && (int) wegPlanung.y == 3)
+			if ((int) wegPlanung.x == PLAYER_ZIEL_X && (int) wegPlanung.y == PLAYER_ZIEL_Y)
 			{
 				backAtStart = true;
 			}

@@ -82,7 +82,7 @@ public class Spieler_Tunnel : MonoBehaviour
 	/// </summary>
 	public void setPosition(int x, int y)
 	{
-		if (x >= 0 && y >= 0 && x < 10 && y < 8)
+		if (x >= 0 && y >= 0 && x < LevelController_Tunnel.WIDTH && y < LevelController_Tunnel.HEIGHT)
 		{
 			posX = x;
 			posY = y;

@@ -26,11 +26,11 @@ public class Raumschiff : MonoBehaviour {
 
 	void Update () {
 		if (updatingFuel) {
-			if (fuelBar.fillAmount < SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoff / 100f) {
+			if (fuelBar.fillAmount < SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoff / (float)GlobaleStates.VOLLER_TREIBSTOFF) {
 				fuelBar.fillAmount += fuelUpdatingIncrements * Time.deltaTime;
 			} else {
 				SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoffAngezeigt = SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoff;
-				fuelBar.fillAmount = SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoff / 100f;
+				fuelBar.fillAmount = SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoff / (float)GlobaleStates.VOLLER_TREIBSTOFF;
 				updatingFuel = false;
 			}
 		}
@@ -91,11 +91,11 @@ public class Raumschiff : MonoBehaviour {
     }
 
 	void updateFuelBar () {
-		fuelBar.fillAmount = SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoffAngezeigt / 100f;
+		fuelBar.fillAmount = SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoffAngezeigt / (float)GlobaleStates.VOLLER_TREIBSTOFF;
 
 		if (SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoff > SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoffAngezeigt) {
 			fuelBar.GetComponent<AudioSource> ().Play ();
-			fuelUpdatingIncrements = (SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoff - SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoffAngezeigt) / 100f;
+			fuelUpdatingIncrements = (SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoff - SingletonSaver<GlobaleStates>.Instance.fortschrittTreibstoffAngezeigt) / (float)GlobaleStates.VOLLER_TREIBSTOFF;
 			updatingFuel = true;
 		}
 	}

@@ -101,7 +101,7 @@ public class LevelController_FuenfergruppenGeben : LevelController
 
         for (int i = 0; i < ANZ_GRUPPEN; i++)
         {
-            for (int j = 0; j < 5; j++)
+            for (int j = 0; j < LAENGE_GRUPPEN; j++)
             {
                 textToMorse += Buchstabe.getWeightedBuchstabeGeben(GlobaleStates.Instance.gebenBuchstaben).buchstabe;
             }

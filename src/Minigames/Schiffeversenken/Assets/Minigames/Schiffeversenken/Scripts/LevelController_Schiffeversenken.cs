@@ -55,7 +55,7 @@ public class LevelController_Schiffeversenken : LevelController {
 		for(int i = 0; i<GROESSE*GROESSE; i++) {
 			kreuzeKreise[i%GROESSE,i/GROESSE] = Instantiate(kreuzKreisPrefab);
 			kreuzeKreise[i%GROESSE,i/GROESSE].transform.SetParent(kreuzeKreiseSpielbrett,false);	
-			kreuzeKreise[i%GROESSE,i/GROESSE].transform.localPosition = new Vector3((i%GROESSE+0.5f)*kreuzeKreiseSpielbrett.rect.width/10,kreuzeKreiseSpielbrett.rect.height-(i/GROESSE+0.5f)*kreuzeKreiseSpielbrett.rect.height/10,kreuzeKreise[i%GROESSE,i/GROESSE].transform.localPosition.z);
+			kreuzeKreise[i%GROESSE,i/GROESSE].transform.localPosition = new Vector3((i%GROESSE+0.5f)*kreuzeKreiseSpielbrett.rect.width/GROESSE,kreuzeKreiseSpielbrett.rect.height-(i/GROESSE+0.5f)*kreuzeKreiseSpielbrett.rect.height/GROESSE,kreuzeKreise[i%GROESSE,i/GROESSE].transform.localPosition.z);
 		}
 		reset ();
 	}
